@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// An empty component with no members.
+/// </summary>
+public class ChangeFont : MonoBase {
+}

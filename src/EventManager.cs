@@ -1,0 +1,47 @@
+using System.Collections.Generic;
+
+/// <summary>
+/// Static string-keyed event bus; handlers get one object argument.
+/// </summary>
+public static  class EventManager
+{
+        
+    public delegate void GameEvent(object data);
+
+    /// <summary>
+    /// 事件 键值对
+    /// </summary>
+    private static Dictionary<string, GameEvent> mEventDic = new Dictionary<string, GameEvent>();
+    public static void Add(string key, GameEvent ac)
+    {
+        if (mEventDic.ContainsKey(key))
+        {
+            // Adding the same handler twice makes it run twice.
+            mEventDic[key] += ac;
+        }
+        else
+        {
+            mEventDic[key] = ac;
+        }
+    }
+    public static void Remove(string key, GameEvent ac)
+    {
+        if (mEventDic.ContainsKey(key))
+        {
+            mEventDic[key] -= ac;
+            // Drops the key once its last handler is gone.
+            if (mEventDic[key] == null)
+            {
+                mEventDic.Remove(key);
+            }
+        }
+    }
+    public static void Call(string key, object data)
+    {
+        // Calling an event with no handlers does nothing.
+        if (mEventDic.ContainsKey(key) && mEventDic[key] != null)
+        {
+            mEventDic[key](data);
+        }
+    }
+}
