@@ -36,7 +36,7 @@ public static  class EventManager
             }
         }
     }
-    public static void Call(string key, object data)
+    public static void Call(string key, object data = null)
     {
         // Calling an event with no handlers does nothing.
         if (mEventDic.ContainsKey(key) && mEventDic[key] != null)

@@ -233,7 +233,7 @@ public static class GameTool
 
     private static IEnumerator GetSeverTime(Action<bool, DateTime> callBack)
     {
-        string url = "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1";
+        string url = Environment.GetEnvironmentVariable("SERVER_TIME_URL") ?? "https://www.hko.gov.hk/cgi-bin/gts/time5a.pr?a=1";
         using (UnityWebRequest www = UnityWebRequest.Get(url))
         {
             // The timeout is in seconds. A slow reply counts as an error and falls back to the
@@ -246,6 +246,7 @@ public static class GameTool
                 // On failure the callback receives the device time, and IsServerTimeDownload stays
                 // false.
                 callBack(IsServerTimeDownload, DateTime.Now);
+                isGetServerTiming = false;
                 yield break;
             }
             else

@@ -16,6 +16,7 @@ public class PopupBoxYesOrNoUI : PopupBoxYesUI
     public override void Open(PopupBoxData data)
     {
         base.Open(data);
+        _popupBoxType = PopupBoxType.YesOrNo;
         lblBtnNoText.text = data.btnNoText;
         GameTool.SetBtnFunc(btnNo, () =>
         {

@@ -79,7 +79,7 @@ public class PopupBoxYesUI : PopupBoxUIBase
             // The handler runs before the close, and the close can show the next queued box.
             if (data.btnYesEvent != null)
                 data.btnYesEvent();
-            PopupBoxManager.Close(PopupBoxType.Yes);
+            PopupBoxManager.Close(_popupBoxType);
         });
     }
 

@@ -154,9 +154,8 @@ public class UIManager : SingleBase<UIManager>
     {
         for (int i = 0; i < listView.Count; i++)
         {
-            // Views whose name contains "MainUI" stay open; every other loaded view is hidden,
-            // even one already hidden, so its Close runs again.
-            if (!listView[i].ViewName.Contains("MainUI"))
+            // Views whose name contains "MainUI" stay open; every other open view is hidden.
+            if (!listView[i].ViewName.Contains("MainUI") && listView[i].gameObject.activeSelf)
                 listView[i].Show(false);
         }
     }

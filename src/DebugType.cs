@@ -1,0 +1,10 @@
+/// <summary>
+/// DebugTools.Log kinds.
+/// </summary>
+public enum DebugType
+{
+    Normal,
+    Error,
+    Warning,
+    Exception
+}

@@ -1,0 +1,7 @@
+public enum EnemyState
+{
+    None,
+    Normal,
+    Vigilance,
+    Search
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Enemy kinds; Enemy_Item.Type - 1.
+/// </summary>
+public enum EnemyType
+{
+    Monogred,
+    Shield,
+    Gold
+}

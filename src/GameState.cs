@@ -1,0 +1,10 @@
+/// <summary>
+/// Game flow state.
+/// </summary>
+public enum GameState
+{
+    None,
+    Ready,
+    Gameing,
+    End
+}

@@ -1,0 +1,5 @@
+public enum PopupBoxType
+{
+    Yes,
+    YesOrNo
+}

@@ -1,0 +1,5 @@
+public enum RandomBehaviro
+{
+    Idle,
+    Rotation
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Where an enemy task takes its parameters from.
+/// </summary>
+public enum TriggerBehaviorType
+{
+    Normal,
+    Random,
+    TriggerBox
+}

@@ -1,0 +1,172 @@
+using System;
+using System.Linq;
+using Xunit;
+
+/// <summary>
+/// The table parsers, the player's stats and tasks, the sign-in days and the module registry, on the
+/// shipped tables.
+/// </summary>
+public class DataRuleTests
+{
+    [Theory]
+    [InlineData(1, "")]
+    [InlineData(2, "1:2")]
+    [InlineData(3, "1:2 2:1")]
+    [InlineData(5, "1:1 2:1 3:1")]
+    public void LevelEnemiesParseAsTypeAndCount(int level, string expected)
+    {
+        Game.Start();
+        var enemies = Game.Module<LevelDataModule>().GetData(level).DicEnemy;
+        Assert.Equal(expected, string.Join(" ", enemies.Select(e => e.Key + ":" + e.Value)));
+    }
+
+    // Actor 2: Hp +20%; 3: damage +50%, speed +10% cut to a whole number (so none); 4: distance +20%, interval -20%.
+    [Theory]
+    [InlineData(1, 100, 10, 1.5f, 0.5f, 4f)]
+    [InlineData(2, 120, 10, 1.5f, 0.5f, 4f)]
+    [InlineData(3, 100, 15, 1.5f, 0.5f, 4f)]
+    [InlineData(4, 100, 10, 1.8f, 0.4f, 4f)]
+    public void EquippedSkinBonusesSetThePlayerStats(int actor, int hp, int damage, float distance, float interval, float speed)
+    {
+        Game.Start();
+        Game.Player.OnSkinUnLock(actor);
+        Game.Player.OnSkinEquip(actor);
+        Assert.Equal(actor, Game.Player.CurrActor.DataTemp.ID);
+        Assert.Equal(hp, Game.Player.MaxHp);
+        Assert.Equal(damage, Game.Player.AttackDamage);
+        Assert.Equal(distance, Game.Player.AttackDistance, 4);
+        Assert.Equal(interval, Game.Player.AttackInterval, 4);
+        Assert.Equal(speed, Game.Player.MoveSpeed, 4);
+    }
+
+    [Fact]
+    public void ALockedSkinIsNotEquippedAndTheEquippedOneIsKept()
+    {
+        Game.Start();
+        Game.Player.OnSkinEquip(2);
+        Assert.Equal(1, Game.Player.CurrActor.DataTemp.ID);
+        Game.Player.OnSkinUnLock(3);
+        Game.Player.OnSkinEquip(3);
+        Game.Start(keepPrefs: true);
+        Assert.Equal(3, Game.Player.CurrActor.DataTemp.ID);
+        Assert.Equal(new[] { 3 }, Game.Module<ActorDataModule>().listData.Where(a => a.IsEquip).Select(a => a.DataTemp.ID));
+        Assert.Equal(new[] { 2, 4 }, Game.Module<ActorDataModule>().GetNoLockDataArray().Select(a => a.DataTemp.ID));
+    }
+
+    [Theory]
+    [InlineData(1, 100, 30)]
+    [InlineData(5, 300, 15)]
+    [InlineData(8, 1000, 5)]
+    public void BoxGoldEntriesParseAsTypeIdNumWeight(int id, int num, int weight)
+    {
+        Game.Start();
+        BoxRewardDataTemp entry = Game.Module<BoxRewardDataModule>().GetTempData(id);
+        Assert.Equal(ItemType.Gold, entry.GetRewardType(out int itemId));
+        Assert.Equal((0, num, weight), (itemId, entry.Num, entry.Weight));
+    }
+
+    [Fact]
+    public void BoxSkinEntryPicksALockedPoolSkinOnceThenFallsBackTo1000Gold()
+    {
+        Game.Start();
+        BoxRewardDataTemp entry = Game.Module<BoxRewardDataModule>().GetTempData(9);
+        Assert.Equal(ItemType.Skin, entry.GetRewardType(out int skin));
+        Assert.Contains(skin, new[] { 2, 3, 4 });
+        Assert.Equal(ItemType.Skin, entry.GetRewardType(out int again));
+        Assert.Equal(skin, again);
+        Game.Player.OnSkinUnLock(skin);
+        Assert.Equal(ItemType.Gold, entry.GetRewardType(out _));
+        Assert.Equal(1000, entry.Num);
+    }
+
+    [Fact]
+    public void TasksProgressByTypeCompleteAtTotalAndAreReplacedWhenClaimed()
+    {
+        Game.Start();
+        PlayerInfo player = Game.Player;
+        TaskDataModule tasks = Game.Module<TaskDataModule>();
+        Assert.Equal(new[] { 1, 2, 3 }, player.DicTaskID.Keys);
+        player.SetTaskProgress(TaskType.LevelNum, 2);
+        for (int i = 0; i < 6; i++)
+        {
+            player.SetTaskProgress(TaskType.Kills, 1);
+        }
+        // Kills5 stops counting once complete.
+        Assert.Equal((2, 0, 5), (player.DicTaskID[1], player.DicTaskID[2], player.DicTaskID[3]));
+        Assert.Equal(TaskState.Wait, tasks.GetData(1).TaskState);
+        Assert.Equal(TaskState.Complete, tasks.GetData(3).TaskState);
+
+        player.OnReceivedTaskReward(1);
+        Assert.Equal(0, player.GetItemType(ItemType.Gold));
+        player.OnReceivedTaskReward(3);
+        Assert.Equal(100, player.GetItemType(ItemType.Gold));
+        Assert.Equal(TaskState.Received, tasks.GetData(3).TaskState);
+        Assert.Equal(new[] { 1, 2, 4 }, player.DicTaskID.Keys.OrderBy(k => k));
+        player.OnReceivedTaskReward(3);
+        Assert.Equal(100, player.GetItemType(ItemType.Gold));
+
+        Game.Start(keepPrefs: true);
+        Assert.Equal("1:2 2:0 4:0", string.Join(" ", Game.Player.DicTaskID.OrderBy(t => t.Key).Select(t => t.Key + ":" + t.Value)));
+        Assert.Equal(TaskState.Received, Game.Module<TaskDataModule>().GetData(3).TaskState);
+    }
+
+    [Fact]
+    public void SignInDaysGoInOrderOneADay()
+    {
+        Game.Start();
+        SignInDataModule signIn = Game.Module<SignInDataModule>();
+        DateTime day = new DateTime(2026, 3, 5, 10, 0, 0);
+        Assert.True(signIn.IsToDayReward(1, day));
+        Assert.False(signIn.IsToDayReward(2, day));
+        signIn.GetData(1).OnCollect(day, false);
+        Assert.True(signIn.IsSignInToDay(day.AddHours(13)));
+        Assert.False(signIn.IsToDayReward(2, day));
+        Assert.True(signIn.IsToDayReward(2, day.AddDays(1)));
+        Assert.False(signIn.IsToDayReward(1, day.AddDays(1)));
+        Assert.False(signIn.IsToDayReward(3, day.AddDays(1)));
+        // The index only moves forward.
+        SignInDataModule.SetIndex(0, day.AddDays(1));
+        Assert.True(signIn.IsSignInToDay(day));
+
+        Game.Start(keepPrefs: true);
+        signIn = Game.Module<SignInDataModule>();
+        Assert.True(signIn.GetData(1).IsCollect);
+        Assert.True(signIn.IsSignInToDay(day));
+        for (int id = 2; id <= 7; id++)
+        {
+            Assert.False(signIn.IsAllSignIn());
+            signIn.GetData(id).OnCollect(day.AddDays(id - 1), false);
+        }
+        Assert.True(signIn.IsAllSignIn());
+    }
+
+    [Fact]
+    public void SignInPaysGoldOrTheSkinAndAVideoAdds200Gold()
+    {
+        Game.Start();
+        SignInDataModule signIn = Game.Module<SignInDataModule>();
+        DateTime day = new DateTime(2026, 3, 5);
+        signIn.GetData(1).OnCollect(day, false);
+        signIn.GetData(2).OnCollect(day.AddDays(1), true);
+        Assert.Equal(100 + 200 + 200, Game.Player.GetItemType(ItemType.Gold));
+        signIn.GetData(3).OnCollect(day.AddDays(2), false);
+        Assert.True(Game.Module<ActorDataModule>().GetData(3).IsLock);
+        signIn.GetData(4).OnCollect(day.AddDays(3), false);
+        Assert.False(Game.Module<ActorDataModule>().GetData(3).IsLock);
+    }
+
+    [Fact]
+    public void RegisteringAgainReplacesEveryModuleWithOneFromTheSavedState()
+    {
+        Game.Start();
+        TaskDataModule before = Game.Module<TaskDataModule>();
+        Game.Player.SetTaskProgress(TaskType.Kills, 5);
+        SingleBase<DataModuleManger>.getInstance.RegisterDataModule();
+        Assert.NotSame(before, Game.Module<TaskDataModule>());
+        Assert.Equal(TaskState.Complete, Game.Module<TaskDataModule>().GetData(3).TaskState);
+        SingleBase<DataModuleManger>.getInstance.Unregister(Game.Module<SignInDataModule>());
+        Assert.Null(Game.Module<SignInDataModule>());
+        SingleBase<DataModuleManger>.getInstance.ClearAll();
+        Assert.Null(Game.Module<LevelDataModule>());
+    }
+}
