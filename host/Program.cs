@@ -149,6 +149,6 @@ public static class Program
         GameManager game = SingletonMono<GameManager>.Instance;
         PlayerInfo player = SingleBase<PlayerInfo>.getInstance;
         Console.WriteLine("status: state " + (game != null ? game.GameState.ToString() : "-") + ", level " + player.CurrLevel
-            + ", gold " + player.GetItemType(ItemType.Gold) + ", HP " + player.HP);
+            + ", gold " + player.GetItemType(ItemType.Gold) + ", HP " + player.HP + ", hero at " + SingletonMono<PlayerControl>.Instance.transform.position);
     }
 }

@@ -352,8 +352,8 @@ public class PlayerInfo : SingleBase<PlayerInfo>
         var data = ActorDataModule.GetData(id);
         if (!data.IsLock && !data.IsEquip)
         {
-            ActorDataModule.SetEquip(id);
             CurrActor = data;
+            ActorDataModule.SetEquip(id);
         }
     }
 

@@ -20,14 +20,15 @@ public static class Game
 
     /// <summary>
     /// A fresh start: clean statics, PlayerPrefs in a new temporary file, a fixed seed; GameApp on a new
-    /// GameObject and one frame stepped. keepPrefs starts again on the same saved values.
+    /// GameObject and one frame stepped. keepPrefs starts again on the same saved values; the time server
+    /// answers with timeStatus, and timeReply if given.
     /// </summary>
-    public static void Start(bool keepPrefs = false, int level = 1, int seed = 1)
+    public static void Start(bool keepPrefs = false, int level = 1, int seed = 1, int timeStatus = 200, string timeReply = null)
     {
         Engine.Reset();
         ResetStatics();
-        TimeServer.Reply = null;
-        TimeServer.Status = 200;
+        TimeServer.Reply = timeReply;
+        TimeServer.Status = timeStatus;
         Environment.SetEnvironmentVariable("SERVER_TIME_URL", TimeServer.Url);
         if (!keepPrefs)
         {
