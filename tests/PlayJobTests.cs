@@ -85,6 +85,7 @@ public class PlayJobTests
         Assert.True(Game.StepUntil(() => !Hero.transform.position.Equals(new Vector3(-3.5f, 0.3f, 4.5f))));
         Game.Step(5);
         Assert.Equal(1, Vector3.Distance(Hero.transform.position, new Vector3(-3.5f, 0.3f, 4.5f)), 2);
+        Assert.True(Vector3.Distance(Hero.transform.position, guard.transform.position) > 1);
 
         Assert.True(Game.StepUntil(() => Game.IsOpen<ReStartUI>()));
         Assert.Equal(0, Game.Player.HP);
@@ -97,6 +98,10 @@ public class PlayJobTests
         Assert.True(Game.StepUntil(() => State == GameState.Ready, 20));
         Assert.Equal((2, 2), (Level.DataTemp.DataTemp.ID, Level.listEnemy.Count));
         Assert.Equal("Level 2", Game.Texts<MainUI>()["lblLevel"]);
+        Game.Click("btnStartGame");
+        SingleBase<UIManager>.getInstance.Open<ReStartUI>();
+        Game.Click("btnQuit");
+        Assert.True(Game.StepUntil(() => State == GameState.Ready, 20));
     }
 
     [Fact]
@@ -160,6 +165,7 @@ public class PlayJobTests
         {
             Game.Click("btnLight");
             Assert.False(Game.IsActive(main, "btnLight"));
+            if (step == 1) Assert.True(guide.GetComponent<GuidePlayerControl>().AgentLine.positionCount > 2);
             Assert.True(Game.StepUntil(() => SingletonMono<GameManager>.Instance.GuideIndex == step + 1));
             Assert.Equal(Level.listPlayerPath[step].GetPosition(), guide.position.GetPosition());
             // The first guard falls at the first stop, the second at the last.
@@ -181,6 +187,7 @@ public class PlayJobTests
         // Each guard's cone: 60 degrees of vision in 60 segments, 4 units long where no wall cuts it.
         SectorDetect cone = Engine.RootObjects.Select(g => g.GetComponent<SectorDetect>()).First(c => c != null && c.gameObject.activeSelf);
         Game.Step();
+        Assert.Contains(Engine.RootObjects.Select(g => g.GetComponent<SectorDetect>()).Where(c => c != null && c.gameObject.activeSelf), c => c.GetComponent<MeshFilter>().sharedMesh.vertices.Skip(1).Min(v => v.magnitude) < 3.9f);
         Vector3[] vertices = cone.GetComponent<MeshFilter>().sharedMesh.vertices;
         Assert.Equal(61, vertices.Length);
         Assert.Equal(Vector3.zero, vertices[0]);
