@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 /// <summary>
@@ -119,6 +120,11 @@ public static class Program
                 Console.WriteLine("[host] button " + name + " is not interactable");
                 return;
             }
+            // A press: pointer down, a frame, pointer up, then the click.
+            EventTrigger trigger = button.GetComponent<EventTrigger>();
+            trigger?.Execute(EventTriggerType.PointerDown);
+            Step(1);
+            trigger?.Execute(EventTriggerType.PointerUp);
             button.onClick.Invoke();
             Step(1);
             return;

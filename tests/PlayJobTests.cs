@@ -183,6 +183,13 @@ public class PlayJobTests
     [Fact]
     public void Job16_ConeMeshCoinsAndSelfDisablingEffects()
     {
+        // The start button grows while pressed (its EventTrigger runs ButtonPress).
+        Game.Start(level: 2, timeStatus: 500);
+        Transform press = UIManagerView().transform.Find("Gameing/btnStartGame");
+        press.GetComponent<UnityEngine.EventSystems.EventTrigger>().Execute(UnityEngine.EventSystems.EventTriggerType.PointerDown);
+        Game.Step(10);
+        Assert.Equal(1.2f, press.localScale.x, 3);
+
         Play();
         // Each guard's cone: 60 degrees of vision in 60 segments, 4 units long where no wall cuts it.
         SectorDetect cone = Engine.RootObjects.Select(g => g.GetComponent<SectorDetect>()).First(c => c != null && c.gameObject.activeSelf);
