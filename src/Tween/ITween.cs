@@ -1,16 +1,9 @@
-using System;
-
 namespace Tween
 {
     /// <summary>
-    /// What a tween component plays; TweenBase implements it.
+    /// What a tween component is; TweenBase implements it. Nothing calls through it.
     /// </summary>
     public interface ITween
     {
-        void PlayForward(Action onComplete = null);
-
-        void PlayBackwards(Action onComplete = null);
-
-        void OnReset();
     }
 }

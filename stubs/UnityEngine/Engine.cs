@@ -103,8 +103,6 @@ namespace UnityEngine
 
         public static void ApplicationFocus(bool focus) => Broadcast("OnApplicationFocus", focus);
 
-        public static void ApplicationPause(bool pause) => Broadcast("OnApplicationPause", pause);
-
         public static void ApplicationQuit() => Broadcast("OnApplicationQuit");
 
         private static void Broadcast(string method, params object[] args)

@@ -6,12 +6,7 @@ namespace UnityEngine
 {
     public enum PrimitiveType
     {
-        Sphere,
-        Capsule,
-        Cylinder,
-        Cube,
-        Plane,
-        Quad
+        Cube
     }
 
     public sealed class GameObject : Object

@@ -1,4 +1,4 @@
-// Stands in for the engine's rendering types: renderers, meshes, materials, sprites, textures, fonts, particle systems — plain holders of what is set.
+// Stands in for the engine's rendering types: renderers, meshes, materials, sprites, textures, particle systems — plain holders of what is set.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,7 +19,6 @@ namespace UnityEngine
                 }
                 return sharedMaterial;
             }
-            set { sharedMaterial = value; }
         }
     }
 
@@ -46,11 +45,6 @@ namespace UnityEngine
         public void SetPositions(Vector3[] points)
         {
             System.Array.Copy(points, positions, Mathf.Min(points.Length, positions.Length));
-        }
-
-        public Vector3 GetPosition(int index)
-        {
-            return positions[index];
         }
     }
 
@@ -126,14 +120,6 @@ namespace UnityEngine
     }
 
     public class Texture : Object
-    {
-    }
-
-    public class Texture2D : Texture
-    {
-    }
-
-    public class Font : Object
     {
     }
 

@@ -43,11 +43,6 @@ namespace UnityEngine
             Engine.Destroy(obj, false);
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            Engine.Destroy(obj, true);
-        }
-
         // There is one scene that is never unloaded, so every object already survives.
         public static void DontDestroyOnLoad(Object target)
         {

@@ -7,8 +7,6 @@ namespace UnityEngine
 
         public static float deltaTime { get; private set; }
 
-        public static float time => (float)now;
-
         public static float realtimeSinceStartup => (float)now;
 
         public static int frameCount { get; private set; }

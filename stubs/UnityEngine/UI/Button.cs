@@ -12,7 +12,6 @@ namespace UnityEngine.UI
         public Image image
         {
             get { return targetGraphic != null ? targetGraphic as Image : GetComponent<Image>(); }
-            set { targetGraphic = value; }
         }
     }
 
