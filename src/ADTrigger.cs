@@ -9,5 +9,6 @@ public enum ADTrigger
     keyOpen,
     ReStartGame,
     Task,
-    GameResult
+    GameResult,
+    OffLine
 }

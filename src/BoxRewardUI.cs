@@ -286,6 +286,7 @@ public class BoxRewardUI : UIBase
             // reset after paying out.
             listReward[i].RewardItemID = -1;
         }
+        DataModuleManger.GetDataModule<BoxRewardDataModule>().BoxRewardIndex++;
 
         if (callBack != null)
         {

@@ -29,4 +29,14 @@ public static class GameConfig
     /// Games played before interstitial videos show.
     /// </summary>
     public static int InsertOpenNum = 3;
+
+    /// <summary>
+    /// Offline gold paid for each whole minute away.
+    /// </summary>
+    public static int OffLineGoldPerMinute = 10;
+
+    /// <summary>
+    /// The offline screen's video collect pays this many times the gold.
+    /// </summary>
+    public static int OffLineVideoMultiple = 3;
 }

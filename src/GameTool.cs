@@ -259,15 +259,7 @@ public static class GameTool
                     DateTime startTime = DateTime.MinValue;
                     startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(hkTime));
 
-                    DateTime tempTime = startTime.AddHours(-8);
-
-                    DateTime dt1 = DateTime.UtcNow;
-                    DateTime dt2 = DateTime.Now;
-                    // ServerTime = tempTime - (UTC - local), which adds the device's current UTC
-                    // offset to tempTime.
-                    TimeSpan timeSpan = dt1 - dt2;
-
-                    ServerTime = tempTime - timeSpan;
+                    ServerTime = startTime;
                     // Anchors the game-time counter so GetTime can add the time elapsed since this
                     // point.
                     GameTimerScend = GameApp.GameTime;

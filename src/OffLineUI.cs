@@ -45,6 +45,9 @@ public class OffLineUI : UIBase
     /// </summary>
     public void Refresh(double offlineTime)
     {
+        rewardGold = (int)(offlineTime / 60) * GameConfig.OffLineGoldPerMinute;
+        lblOffLineValue.text = GameTool.GoldToString(rewardGold);
+        lblMultiple.text = "X" + GameConfig.OffLineVideoMultiple;
     }
 
     #region Onclick
@@ -58,6 +61,11 @@ public class OffLineUI : UIBase
 
     private void OnBtnVideoClick()
     {
+        SDKManager.ShowVideo(ADTrigger.OffLine, () =>
+        {
+            multiple = GameConfig.OffLineVideoMultiple;
+            DoReward();
+        });
     }
 
     private void DoReward()

@@ -145,7 +145,7 @@ public class PlayerInfo : SingleBase<PlayerInfo>
     public void SendReward(ItemType type, double value, bool isShowBox = false)
     {
         Cost(type, value);
-        // A skin reward unlocks the skin; one already owned is shown as 1000 gold.
+        // A skin reward unlocks the skin; one already owned pays 1000 gold instead.
         if (type == ItemType.Skin)
         {
             var skinData = ActorDataModule.GetData((int)value);
@@ -157,6 +157,7 @@ public class PlayerInfo : SingleBase<PlayerInfo>
             {
                 type = ItemType.Gold;
                 value = 1000 ;
+                Cost(type, value);
             }
         }
         if (!isShowBox)

@@ -40,6 +40,7 @@ public static class PoolManager
         else
         {
             obj.transform.SetParent(parent);
+            obj.transform.localRotation = Resources.Load<GameObject>(path).transform.localRotation;
         }
         obj.transform.position = position;
         obj.SetActive(true);

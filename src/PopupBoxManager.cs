@@ -1,17 +1,20 @@
-using System.Collections.Generic;
-
 /// <summary>
-/// Shows popup boxes one at a time, in the order asked for, over the PopupBoxRoot layer.
+/// Opens popup boxes over the PopupBoxRoot layer; a box view queues what comes while it is showing.
 /// </summary>
 public static class PopupBoxManager
 {
-    private static Queue<PopupBoxData> queue = new Queue<PopupBoxData>();
-
     public static void Show(PopupBoxData data)
     {
-        queue.Enqueue(data);
         UIManager.getInstance.Open<PopupBoxRoot>();
-        ShowNext();
+        switch (data.PopupBoxType)
+        {
+            case PopupBoxType.Yes:
+                UIManager.getInstance.Open<PopupBoxYesUI>().Open(data);
+                break;
+            case PopupBoxType.YesOrNo:
+                UIManager.getInstance.Open<PopupBoxYesOrNoUI>().Open(data);
+                break;
+        }
     }
 
     public static void ShowTip(string text)
@@ -31,31 +34,9 @@ public static class PopupBoxManager
                 UIManager.getInstance.Close<PopupBoxYesOrNoUI>();
                 break;
         }
-        ShowNext();
         // The layer stays while a box or a tip is still up; the tip closes it itself.
-        if (!IsShowing() && !IsActive<PopupBoxTipUI>())
+        if (!IsActive<PopupBoxYesUI>() && !IsActive<PopupBoxYesOrNoUI>() && !IsActive<PopupBoxTipUI>())
             UIManager.getInstance.Close<PopupBoxRoot>();
-    }
-
-    private static void ShowNext()
-    {
-        if (queue.Count == 0 || IsShowing())
-            return;
-        PopupBoxData data = queue.Dequeue();
-        switch (data.PopupBoxType)
-        {
-            case PopupBoxType.Yes:
-                UIManager.getInstance.Open<PopupBoxYesUI>().Open(data);
-                break;
-            case PopupBoxType.YesOrNo:
-                UIManager.getInstance.Open<PopupBoxYesOrNoUI>().Open(data);
-                break;
-        }
-    }
-
-    private static bool IsShowing()
-    {
-        return IsActive<PopupBoxYesUI>() || IsActive<PopupBoxYesOrNoUI>();
     }
 
     private static bool IsActive<T>() where T : UIBase

@@ -32,6 +32,7 @@ public static class SDKManager
             if (result)
             {
                 LogEvent(GetTriggerName(aDTrigger) + "_Complete");
+                PlayerInfo.getInstance.SetTaskProgress(TaskType.VideoNum, 1);
                 if (VideoCallBack != null)
                 {
                     // The reward callback runs only when the host reports success.

@@ -44,12 +44,9 @@ public class SoundManager : SingleBase<SoundManager>
         source.Play();
     }
 
-    /// <summary>
-    /// There is no device to shake here, so a vibration is logged.
-    /// </summary>
     public void Vibrate()
     {
         if (IsVibrate)
-            Debug.Log("Vibrate");
+            Handheld.Vibrate();
     }
 }

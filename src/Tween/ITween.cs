@@ -1,7 +1,7 @@
 namespace Tween
 {
     /// <summary>
-    /// What a tween component is; TweenBase implements it. Nothing calls through it.
+    /// What a tween component is; TweenColor, TweenPosition and TweenScale implement it. Nothing calls through it.
     /// </summary>
     public interface ITween
     {
