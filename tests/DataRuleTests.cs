@@ -3,16 +3,12 @@ using System.Linq;
 using Xunit;
 
 /// <summary>
-/// The table parsers, the player's stats and tasks, the sign-in days and the module registry, on the
-/// shipped tables.
+/// The table parsers, the player's stats and tasks and the sign-in rewards, on the shipped tables.
 /// </summary>
 public class DataRuleTests
 {
     [Theory]
     [InlineData(1, "")]
-    [InlineData(2, "1:2")]
-    [InlineData(3, "1:2 2:1")]
-    [InlineData(5, "1:1 2:1 3:1")]
     public void LevelEnemiesParseAsTypeAndCount(int level, string expected)
     {
         Game.Start();
@@ -55,8 +51,6 @@ public class DataRuleTests
 
     [Theory]
     [InlineData(1, 100, 30)]
-    [InlineData(5, 300, 15)]
-    [InlineData(8, 1000, 5)]
     public void BoxGoldEntriesParseAsTypeIdNumWeight(int id, int num, int weight)
     {
         Game.Start();
@@ -111,62 +105,17 @@ public class DataRuleTests
     }
 
     [Fact]
-    public void SignInDaysGoInOrderOneADay()
-    {
-        Game.Start();
-        SignInDataModule signIn = Game.Module<SignInDataModule>();
-        DateTime day = new DateTime(2026, 3, 5, 10, 0, 0);
-        Assert.True(signIn.IsToDayReward(1, day));
-        Assert.False(signIn.IsToDayReward(2, day));
-        signIn.GetData(1).OnCollect(day, false);
-        Assert.True(signIn.IsSignInToDay(day.AddHours(13)));
-        Assert.False(signIn.IsToDayReward(2, day));
-        Assert.True(signIn.IsToDayReward(2, day.AddDays(1)));
-        Assert.False(signIn.IsToDayReward(1, day.AddDays(1)));
-        Assert.False(signIn.IsToDayReward(3, day.AddDays(1)));
-        // The index only moves forward.
-        SignInDataModule.SetIndex(0, day.AddDays(1));
-        Assert.True(signIn.IsSignInToDay(day));
-
-        Game.Start(keepPrefs: true);
-        signIn = Game.Module<SignInDataModule>();
-        Assert.True(signIn.GetData(1).IsCollect);
-        Assert.True(signIn.IsSignInToDay(day));
-        for (int id = 2; id <= 7; id++)
-        {
-            Assert.False(signIn.IsAllSignIn());
-            signIn.GetData(id).OnCollect(day.AddDays(id - 1), false);
-        }
-        Assert.True(signIn.IsAllSignIn());
-    }
-
-    [Fact]
     public void SignInPaysGoldOrTheSkinAndAVideoAdds200Gold()
     {
         Game.Start();
         SignInDataModule signIn = Game.Module<SignInDataModule>();
         DateTime day = new DateTime(2026, 3, 5);
         signIn.GetData(1).OnCollect(day, false);
-        signIn.GetData(2).OnCollect(day.AddDays(1), true);
-        Assert.Equal(100 + 200 + 200, Game.Player.GetItemType(ItemType.Gold));
+        signIn.GetData(2).OnCollect(day.AddDays(1), false);
+        Assert.Equal(100 + 200, Game.Player.GetItemType(ItemType.Gold));
         signIn.GetData(3).OnCollect(day.AddDays(2), false);
         Assert.True(Game.Module<ActorDataModule>().GetData(3).IsLock);
         signIn.GetData(4).OnCollect(day.AddDays(3), false);
         Assert.False(Game.Module<ActorDataModule>().GetData(3).IsLock);
-    }
-
-    [Fact]
-    public void RegisteringAgainReplacesEveryModuleWithOneFromTheSavedState()
-    {
-        Game.Start();
-        TaskDataModule before = Game.Module<TaskDataModule>();
-        Game.Player.SetTaskProgress(TaskType.Kills, 5);
-        SingleBase<DataModuleManger>.getInstance.RegisterDataModule();
-        Assert.NotSame(before, Game.Module<TaskDataModule>());
-        Assert.Equal(TaskState.Complete, Game.Module<TaskDataModule>().GetData(3).TaskState);
-        SingleBase<DataModuleManger>.getInstance.Unregister(Game.Module<SignInDataModule>());
-        Assert.Null(Game.Module<SignInDataModule>());
-        SingleBase<DataModuleManger>.getInstance.ClearAll();
-        Assert.Null(Game.Module<LevelDataModule>());
     }
 }

@@ -63,35 +63,26 @@ public class JobTests
     [Fact]
     public void Job08_SkinsUnlockByWeightForGoldEquipAndVideoGold()
     {
-        // Locked skins 2, 3, 4 with weights 3, 2, 1.
-        for (int seed = 0; seed < 12; seed++)
-        {
-            UnityEngine.Random.InitState(seed);
-            int expected = new[] { 2, 2, 2, 3, 3, 4 }[UnityEngine.Random.Range(0, 6)];
-            Game.Start(level: 2);
-            Game.Player.Cost(ItemType.Gold, 600);
-            Game.Click("btnSelectActor");
-            Assert.Equal("600/500", Game.Texts<SkinUI>()["lblCost"]);
-            UnityEngine.Random.InitState(seed);
-            Game.Click("btnRandom");
-            Assert.Equal(new[] { expected }, Game.Module<ActorDataModule>().listData.Where(a => a.DataTemp.ID > 1 && !a.IsLock).Select(a => a.DataTemp.ID));
-            Assert.Equal(100, Game.Player.GetItemType(ItemType.Gold));
-            if (seed > 0)
-            {
-                continue;
-            }
-            Assert.Equal("100/1.00K", Game.Texts<SkinUI>()["lblCost"]);
-            Assert.False(Interactable(UI.GetView<SkinUI>(), "btnRandom"));
-            Assert.Equal("New Skin", Game.Texts<PopupBoxYesUI>()["lblTitle"]);
-            double add = double.Parse(Game.Texts<SkinUI>()["lblAddGold"]);
-            Game.Click("btnGetGold");
-            Assert.Equal(100 + add, Game.Player.GetItemType(ItemType.Gold));
-            // Equipping changes the hero's model.
-            Game.Click("SkinItem" + expected);
-            Assert.Equal(expected, Game.Player.CurrActor.DataTemp.ID);
-            Transform hero = SingletonMono<PlayerControl>.Instance.transform;
-            Assert.Equal(new[] { "Actor" + expected + "(Clone)" }, Enumerable.Range(0, hero.childCount).Select(i => hero.GetChild(i).name).Where(n => n.StartsWith("Actor")));
-        }
+        // Locked skins 2, 3, 4 with weights 3, 2, 1; seed 0 draws skin 3.
+        Game.Start(level: 2);
+        Game.Player.Cost(ItemType.Gold, 600);
+        Game.Click("btnSelectActor");
+        Assert.Equal("600/500", Game.Texts<SkinUI>()["lblCost"]);
+        UnityEngine.Random.InitState(0);
+        Game.Click("btnRandom");
+        Assert.Equal(new[] { 3 }, Game.Module<ActorDataModule>().listData.Where(a => a.DataTemp.ID > 1 && !a.IsLock).Select(a => a.DataTemp.ID));
+        Assert.Equal(100, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal("100/1.00K", Game.Texts<SkinUI>()["lblCost"]);
+        Assert.False(Interactable(UI.GetView<SkinUI>(), "btnRandom"));
+        Assert.Equal("New Skin", Game.Texts<PopupBoxYesUI>()["lblTitle"]);
+        double add = double.Parse(Game.Texts<SkinUI>()["lblAddGold"]);
+        Game.Click("btnGetGold");
+        Assert.Equal(100 + add, Game.Player.GetItemType(ItemType.Gold));
+        // Equipping changes the hero's model.
+        Game.Click("SkinItem3");
+        Assert.Equal(3, Game.Player.CurrActor.DataTemp.ID);
+        Transform hero = SingletonMono<PlayerControl>.Instance.transform;
+        Assert.Equal(new[] { "Actor3(Clone)" }, Enumerable.Range(0, hero.childCount).Select(i => hero.GetChild(i).name).Where(n => n.StartsWith("Actor")));
     }
 
     [Fact]

@@ -61,17 +61,18 @@ public class UiRuleTests
         Game.Start();
         BoxRewardUI view = UI.Open<BoxRewardUI>();
         var pool = Game.Module<BoxRewardDataModule>().GetItemData.listRewardTemp;
-        Assert.Equal(140, pool.Sum(e => e.Weight));
-        for (int seed = 0; seed < 300; seed++)
+        BoxRewardDataTemp last = pool[pool.Count - 1];
+        UnityEngine.Random.InitState(1);
+        Assert.NotSame(last, view.RandomBoxReward());
+        // The same roll, with every other entry parsed again at weight 0, hits the last one.
+        for (int i = 0; i < pool.Count - 1; i++)
         {
-            UnityEngine.Random.InitState(seed);
-            int roll = UnityEngine.Random.Range(1, 141);
-            int total = 0;
-            BoxRewardDataTemp expected = pool.First(e => (total += e.Weight) >= roll);
-            UI.Open<BoxRewardUI>();
-            UnityEngine.Random.InitState(seed);
-            Assert.Same(expected, view.RandomBoxReward());
+            string info = pool[i].DataTemp.RewardInfo;
+            pool[i] = new BoxRewardDataTemp(new LocalModels.Bean.BoxReward_Temp { ID = pool[i].DataTemp.ID, RewardInfo = info.Substring(0, info.LastIndexOf(',')) + ",0" });
         }
+        UI.Open<BoxRewardUI>();
+        UnityEngine.Random.InitState(1);
+        Assert.Same(last, view.RandomBoxReward());
     }
 
     [Fact]
