@@ -6,26 +6,19 @@ namespace BehaviorDesigner.Runtime.Tasks
     public enum AbortType
     {
         None,
-        Self,
-        LowerPriority,
-        Both
+        LowerPriority
     }
 
     /// <summary>
-    /// Runs its children in order (BehaviorTree does the running). abort: Self re-checks this composite's finished
-    /// Conditional children while a later child runs; LowerPriority re-checks them, after this composite has ended,
-    /// while a later sibling of it runs. A changed result aborts the running task and resumes at the changed point.
+    /// Runs its children in order (BehaviorTree does the running). abort: LowerPriority re-checks this composite's
+    /// finished Conditional children, after this composite has ended, while a later sibling of it runs. A changed
+    /// result aborts the running task and resumes at the changed point.
     /// </summary>
     public abstract class Composite : Task
     {
         public AbortType abort;
         internal readonly List<Task> children = new List<Task>();
         internal int index;
-
-        internal bool Aborts(AbortType type)
-        {
-            return abort == type || abort == AbortType.Both;
-        }
     }
 
     // Success at the first child that succeeds; Failure when all fail.

@@ -14,22 +14,16 @@ namespace BehaviorDesigner.Runtime.Tasks
     [System.AttributeUsage(System.AttributeTargets.Class)]
     public class TaskDescription : System.Attribute
     {
-        public readonly string description;
-
         public TaskDescription(string description)
         {
-            this.description = description;
         }
     }
 
     [System.AttributeUsage(System.AttributeTargets.Class)]
     public class TaskCategory : System.Attribute
     {
-        public readonly string category;
-
         public TaskCategory(string category)
         {
-            this.category = category;
         }
     }
 

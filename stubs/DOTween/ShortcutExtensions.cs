@@ -45,9 +45,10 @@ namespace DG.Tweening
             });
         }
 
+        // complete: callers pass only false; the tweens stop where they are.
         public static int DOKill(this Component target, bool complete = false)
         {
-            return Tweener.KillAll(target, complete);
+            return Tweener.KillAll(target);
         }
 
         private static Tweener To(Transform target, Func<Vector3> get, Action<Vector3> set, Vector3 endValue, float duration)

@@ -113,7 +113,7 @@ namespace DG.Tweening
             return !killed && !paused;
         }
 
-        public void Kill(bool complete = false)
+        public void Kill()
         {
             if (killed)
             {
@@ -121,18 +121,12 @@ namespace DG.Tweening
             }
             killed = true;
             active.Remove(this);
-            if (complete)
-            {
-                Start();
-                apply(Eased(loops > 0 && loopType == LoopType.Yoyo && loops % 2 == 0 ? 0 : 1));
-                onComplete?.Invoke();
-            }
         }
 
-        internal static int KillAll(object target, bool complete)
+        internal static int KillAll(object target)
         {
             List<Tweener> found = active.FindAll(t => ReferenceEquals(t.target, target));
-            found.ForEach(t => t.Kill(complete));
+            found.ForEach(t => t.Kill());
             return found.Count;
         }
 

@@ -1,4 +1,4 @@
-// Stand-in for the engine's scene objects (UnityEngine.GameObject): components, activation, tags, layers, Find, SendMessage.
+// Stand-in for the engine's scene objects (UnityEngine.GameObject): components, activation, tags, Find, SendMessage.
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +18,6 @@ namespace UnityEngine
         private Transform ownTransform;
 
         public string tag = "Untagged";
-        public int layer;
 
         public GameObject(string name) : this(name, false, true)
         {

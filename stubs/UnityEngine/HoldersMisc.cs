@@ -1,27 +1,18 @@
-// Stands in for the engine's animation, audio, navigation, tilemap and gizmo types: plain holders that record what is played or set.
-using System.Collections.Generic;
+// Stands in for the engine's animation, audio, navigation, tilemap and gizmo types: plain holders of what is set.
 
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        /// <summary>The state last started with Play.</summary>
-        public string state;
-
         public void Play(string stateName)
         {
-            state = stateName;
         }
     }
 
     public class Animation : Behaviour
     {
-        /// <summary>How often Sample was called.</summary>
-        public int sampleCount;
-
         public void Sample()
         {
-            sampleCount++;
         }
     }
 
@@ -72,12 +63,9 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public bool loop;
-        /// <summary>Every clip started with Play, in order.</summary>
-        public readonly List<AudioClip> played = new List<AudioClip>();
 
         public void Play()
         {
-            played.Add(clip);
         }
     }
 

@@ -1,5 +1,4 @@
 // Stands in for the engine's rendering types: renderers, meshes, materials, sprites, textures, particle systems — plain holders of what is set.
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -52,8 +51,6 @@ namespace UnityEngine
     {
         internal Renderer owner;
         public Color color = Color.white;
-        /// <summary>Values set through SetFloat / SetTextureOffset, by property name.</summary>
-        public readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public Material()
         {
@@ -65,18 +62,15 @@ namespace UnityEngine
             {
                 name = source.name;
                 color = source.color;
-                values = new Dictionary<string, object>(source.values);
             }
         }
 
         public void SetFloat(string property, float value)
         {
-            values[property] = value;
         }
 
         public void SetTextureOffset(string property, Vector2 offset)
         {
-            values[property] = offset;
         }
     }
 

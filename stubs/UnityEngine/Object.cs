@@ -84,7 +84,6 @@ namespace UnityEngine
             map[source] = copy;
             copy.activeSelf = source.activeSelf;
             copy.tag = source.tag;
-            copy.layer = source.layer;
             foreach (Component c in source.components)
             {
                 Component d;

@@ -1,4 +1,8 @@
-// Stands in for the engine's prefab assets: reads the plain-text *.prefab format (spec.md) into template GameObjects.
+// Stands in for the engine's prefab assets: reads the plain-text *.prefab format into template GameObjects.
+// Lines: `node <root>[/<child>...] [option=value ...]` (options rect=1 active=0 tag pos rot scale size), then
+// `comp <node path> <Type> [field=value ...]`; `#` starts a comment line; double quotes keep spaces in a value.
+// Values: true/false, enum names, numbers, comma-separated floats (vectors, colours, Euler angles), lists [a;b;...],
+// {field:value,...} objects, @<node path> (that node, its Transform or its component), else a path under Resources.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -6,9 +10,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Text;
-using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -184,9 +186,6 @@ namespace UnityEngine
                     case "tag":
                         node.tag = value;
                         break;
-                    case "layer":
-                        node.layer = int.Parse(value, CultureInfo.InvariantCulture);
-                        break;
                     case "pos":
                         node.transform.localPosition = (Vector3)Convert(value, typeof(Vector3));
                         break;
@@ -199,9 +198,6 @@ namespace UnityEngine
                     case "size":
                         RectOf(node).sizeDelta = (Vector2)Convert(value, typeof(Vector2));
                         break;
-                    case "anchor":
-                        RectOf(node).anchoredPosition = (Vector2)Convert(value, typeof(Vector2));
-                        break;
                     default:
                         throw new Exception("unknown node option '" + option.Key + "'");
                 }
@@ -213,7 +209,7 @@ namespace UnityEngine
             RectTransform rect = node.transform as RectTransform;
             if (rect == null)
             {
-                throw new Exception("size and anchor need rect=1");
+                throw new Exception("size needs rect=1");
             }
             return rect;
         }
@@ -303,19 +299,6 @@ namespace UnityEngine
             {
                 return Quaternion.Euler((Vector3)Convert(value, typeof(Vector3)));
             }
-            if (type == typeof(Color) && value.StartsWith("#"))
-            {
-                float[] c = Enumerable.Range(0, (value.Length - 1) / 2).Select(i => System.Convert.ToByte(value.Substring(1 + i * 2, 2), 16) / 255f).ToArray();
-                return new Color(c[0], c[1], c[2], c.Length > 3 ? c[3] : 1);
-            }
-            if (type == typeof(AnimationCurve))
-            {
-                if (value != "linear")
-                {
-                    throw new Exception("an AnimationCurve value must be 'linear'");
-                }
-                return AnimationCurve.Linear(0, 0, 1, 1);
-            }
             Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
             if (element != null)
             {
@@ -359,27 +342,15 @@ namespace UnityEngine
             return list;
         }
 
-        /// <summary>{field:value,...}; a part that does not start with `name:` continues the value before it (as in 1,2,3).</summary>
+        /// <summary>{field:value,...}</summary>
         private object ConvertNested(string value, Type type)
         {
             if (!value.EndsWith("}"))
             {
                 throw new Exception("a nested value is {field:value,...}, got '" + value + "'");
             }
-            object target = type.GetConstructor(Type.EmptyTypes) != null ? Activator.CreateInstance(type) : RuntimeHelpers.GetUninitializedObject(type);
-            var parts = new List<string>();
+            object target = Activator.CreateInstance(type);
             foreach (string part in SplitTop(value.Substring(1, value.Length - 2), ','))
-            {
-                if (parts.Count > 0 && !Regex.IsMatch(part, @"^[A-Za-z_]\w*:"))
-                {
-                    parts[parts.Count - 1] += "," + part;
-                }
-                else
-                {
-                    parts.Add(part);
-                }
-            }
-            foreach (string part in parts)
             {
                 int colon = part.IndexOf(':');
                 if (colon <= 0)
@@ -407,17 +378,15 @@ namespace UnityEngine
             throw new Exception("cannot make a " + type.Name + " from " + numbers.Length + " numbers");
         }
 
-        /// <summary>@path or @path:Type: the node's GameObject, its Transform, or a component on it.</summary>
+        /// <summary>@path: the node's GameObject, its Transform, or a component on it.</summary>
         private object Reference(string value, Type type)
         {
-            int colon = value.LastIndexOf(':');
-            GameObject node = Node(colon < 0 ? value : value.Substring(0, colon));
-            Type wanted = colon < 0 ? type : FindType(value.Substring(colon + 1));
-            object result = wanted == typeof(GameObject) || wanted == typeof(Object) ? node
-                : typeof(Transform).IsAssignableFrom(wanted) ? node.transform : node.GetComponent(wanted);
-            if (result == null || !wanted.IsInstanceOfType(result) || !type.IsInstanceOfType(result))
+            GameObject node = Node(value);
+            object result = type == typeof(GameObject) || type == typeof(Object) ? node
+                : typeof(Transform).IsAssignableFrom(type) ? node.transform : node.GetComponent(type);
+            if (result == null || !type.IsInstanceOfType(result))
             {
-                throw new Exception("node '" + node.name + "' has no " + wanted.Name + " for a " + type.Name + " value");
+                throw new Exception("node '" + node.name + "' has no " + type.Name);
             }
             return result;
         }

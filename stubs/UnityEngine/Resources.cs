@@ -9,7 +9,7 @@ namespace UnityEngine
     public static class Resources
     {
         private static readonly string root = Path.Combine(AppContext.BaseDirectory, "Resources");
-        private static readonly string[] textExtensions = { ".txt", ".bytes", ".json", ".tree" };
+        private static readonly string[] textExtensions = { ".txt", ".tree" };
         private static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
         public static T Load<T>(string path) where T : Object
@@ -54,7 +54,7 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public readonly byte[] bytes;
+        private readonly byte[] bytes;
 
         public TextAsset(byte[] bytes)
         {

@@ -7,11 +7,10 @@ namespace UnityEngine.UI
     public class Selectable : Behaviour
     {
         public bool interactable = true;
-        public Graphic targetGraphic;
 
         public Image image
         {
-            get { return targetGraphic != null ? targetGraphic as Image : GetComponent<Image>(); }
+            get { return GetComponent<Image>(); }
         }
     }
 
