@@ -105,7 +105,7 @@ public class DataRuleTests
     }
 
     [Fact]
-    public void SignInPaysGoldOrTheSkinAndAVideoAdds200Gold()
+    public void SignInPaysGoldOrTheSkinAndAnOwnedSkinPays1000Gold()
     {
         Game.Start();
         SignInDataModule signIn = Game.Module<SignInDataModule>();
@@ -117,5 +117,8 @@ public class DataRuleTests
         Assert.True(Game.Module<ActorDataModule>().GetData(3).IsLock);
         signIn.GetData(4).OnCollect(day.AddDays(3), false);
         Assert.False(Game.Module<ActorDataModule>().GetData(3).IsLock);
+        // A skin already owned pays 1000 gold in its place.
+        Game.Player.SendReward(ItemType.Skin, 3, true);
+        Assert.Equal(100 + 200 + 300 + 1000, Game.Player.GetItemType(ItemType.Gold));
     }
 }

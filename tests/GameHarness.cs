@@ -20,10 +20,10 @@ public static class Game
 
     /// <summary>
     /// A fresh start: clean statics, PlayerPrefs in a new temporary file, a fixed seed; GameApp on a new
-    /// GameObject and one frame stepped. keepPrefs starts again on the same saved values; the time server
+    /// GameObject, stepped until the loading screen has closed (one frame with loaded false). keepPrefs starts again on the same saved values; the time server
     /// answers with timeStatus, and timeReply if given.
     /// </summary>
-    public static void Start(bool keepPrefs = false, int level = 1, int seed = 1, int timeStatus = 200, string timeReply = null)
+    public static void Start(bool keepPrefs = false, int level = 1, int seed = 1, int timeStatus = 200, string timeReply = null, bool loaded = true)
     {
         Engine.Reset();
         ResetStatics();
@@ -43,6 +43,10 @@ public static class Game
         UnityEngine.Random.InitState(seed);
         new GameObject("GameApp").AddComponent<GameApp>();
         Step();
+        if (loaded)
+        {
+            StepUntil(() => !IsOpen<LoadSceneUI>());
+        }
     }
 
     /// <summary>

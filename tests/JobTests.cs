@@ -141,21 +141,20 @@ public class JobTests
     }
 
     [Fact]
-    public void Job11_PopupsShowOneAtATimeInOrder()
+    public void Job11_PopupBoxesQueueInTheirViewInOrder()
     {
         Game.Start();
         var got = new System.Collections.Generic.List<string>();
         PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.Yes, title = "A", info = "first", num = 3, btnYesText = "OK", btnYesEvent = () => got.Add("yes A") });
         PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.YesOrNo, title = "B", btnYesText = "Yes", btnNoText = "No", btnNoEvent = () => got.Add("no B") });
         PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.Yes, title = "C", btnYesEvent = () => got.Add("yes C") });
-        Assert.Equal("A|X3|first|OK", TextsOf(UI.GetView<PopupBoxYesUI>()));
+        Assert.Equal(("A|X3|first|OK", "B|Yes|No"), (TextsOf(UI.GetView<PopupBoxYesUI>()), TextsOf(UI.GetView<PopupBoxYesOrNoUI>())));
+        Game.Click("btnNo");
         Assert.False(Game.IsOpen<PopupBoxYesOrNoUI>());
         Game.Click("btnYes");
-        Assert.Equal((false, "B|Yes|No"), (Game.IsOpen<PopupBoxYesUI>(), TextsOf(UI.GetView<PopupBoxYesOrNoUI>())));
-        Game.Click("btnNo");
         Assert.Equal("C", Game.Texts<PopupBoxYesUI>()["lblTitle"]);
         Game.Click("btnYes");
-        Assert.Equal(new[] { "yes A", "no B", "yes C" }, got);
+        Assert.Equal(new[] { "no B", "yes A", "yes C" }, got);
         Assert.False(Game.IsOpen<PopupBoxYesUI>() || Game.IsOpen<PopupBoxRoot>());
         // A tip closes itself after two seconds.
         PopupBoxManager.ShowTip("hello");
@@ -189,11 +188,13 @@ public class JobTests
         Assert.Equal(new Vector3(1.23f, -2, 0.5f), "1.23,-2,0.5".StringToVector3());
 
         Game.Start();
-        TimeServer.Reply = "0=" + Millis(new DateTime(2020, 1, 1, 8, 0, 0, DateTimeKind.Utc));
+        DateTime sent = new DateTime(2020, 1, 1, 8, 0, 0, DateTimeKind.Utc);
+        TimeServer.Reply = "0=" + Millis(sent);
         bool done = false;
         GameTool.GetServetTime((ok, t) => done = ok);
         Assert.True(Game.WaitUntil(() => done));
-        long server = (GameTool.ServerTime.Ticks - 621355968000000000L) / 10000000;
+        // The sent moment on the device's clock, as GetTime counts the device clock without a server.
+        long server = (sent.ToLocalTime().Ticks - 621355968000000000L) / 10000000;
         Assert.Equal(server, GameTool.GetTime());
         // It runs on with game time, not with the device clock.
         Game.Step(75);
@@ -208,12 +209,15 @@ public class JobTests
         Console.SetOut(output);
         try
         {
+            // A player who holds the "watch 2 videos" task (5).
             Game.Start(level: 2);
+            PlayerPrefsTools.SetData("CurrTaskIDArray", "5,0;");
+            Game.Start(keepPrefs: true);
             Game.Click("btnSelectActor");
             double gold = double.Parse(Game.Texts<SkinUI>()["lblAddGold"]);
             // The activity answers at the start of the next frame.
             Game.Click("btnGetGold");
-            Assert.Equal(gold, Game.Player.GetItemType(ItemType.Gold));
+            Assert.Equal((gold, 1), (Game.Player.GetItemType(ItemType.Gold), Game.Player.DicTaskID[5]));
             SDKManager.LogEvent("level", new LogEventParams("id", "2"), new LogEventParams("hit"));
             UMengSdk.GetInstance.UMLogEvent("start", "1");
         }
@@ -234,7 +238,7 @@ public class JobTests
     }
 
     [Fact]
-    public void Job15_TweensCloseWithGroup999LoadingBarAndOfflineCollect()
+    public void Job15_TweensCloseWithGroup999LoadingBarOnStartAndOfflineReward()
     {
         Game.Start(level: 2);
         Game.Click("btnSign");
@@ -250,19 +254,27 @@ public class JobTests
         Assert.True(Game.StepUntil(() => !Game.IsOpen<SignInUI>(), 8));
         Assert.Equal(0.5f, panel.localScale.x, 3);
 
-        LoadSceneUI loading = UI.Open<LoadSceneUI>();
-        bool loaded = false;
-        loading.Init(1, () => loaded = true, true);
-        loading.SetProgress(1);
+        // The leave time is saved on quit; an hour away pays 60 minutes of gold once, or times the
+        // video multiple; under a minute shows no offline screen.
+        Engine.ApplicationQuit();
+        Assert.InRange(GameTool.GetTime() - PlayerPrefsTools.GetData<long>("OffLineTime", 0), 0, 1);
+        // (Half a minute more: this start's clock runs on the server's time, the next on the device's.)
+        PlayerPrefsTools.SetData("OffLineTime", GameTool.GetTime() - 3630);
+        Game.Start(keepPrefs: true, timeStatus: 500, loaded: false);
         Game.Step(8);
         Assert.Equal("Loading(53%)", Game.Texts<LoadSceneUI>()["lblSlider"]);
-        Assert.False(loaded);
-        Assert.True(Game.StepUntil(() => loaded, 10));
-        Assert.Equal("Loading(100%)", Game.Texts<LoadSceneUI>()["lblSlider"]);
-
-        UI.Open<OffLineUI>();
+        Assert.False(Game.IsOpen<MainUI>());
+        Assert.True(Game.StepUntil(() => Game.IsOpen<OffLineUI>(), 10));
+        Assert.Equal(GameState.Ready, SingletonMono<GameManager>.Instance.GameState);
+        Assert.Equal("600|X3", Game.Texts<OffLineUI>()["lblOffLineValue"] + "|" + Game.Texts<OffLineUI>()["lblMultiple"]);
         Game.Click("btnCollect");
+        Assert.Equal((false, 600d), (Game.IsOpen<OffLineUI>(), Game.Player.GetItemType(ItemType.Gold)));
+        PlayerPrefsTools.SetData("OffLineTime", GameTool.GetTime() - 3600);
+        Game.Start(keepPrefs: true, timeStatus: 500);
+        Game.Click("btnVideo");
+        Assert.Equal(600 + 600 * 3, Game.Player.GetItemType(ItemType.Gold));
+        PlayerPrefsTools.SetData("OffLineTime", GameTool.GetTime() - 59);
+        Game.Start(keepPrefs: true, timeStatus: 500);
         Assert.False(Game.IsOpen<OffLineUI>());
-        Assert.Equal(0, Game.Player.GetItemType(ItemType.Gold));
     }
 }

@@ -143,6 +143,8 @@ public class PlayJobTests
         // The box screen pays and hands over to the result screen; its video multiplies the level's gold.
         Assert.True(Game.IsOpen<GameResultUI>());
         Assert.Equal(0, Game.Player.GetItemType(ItemType.Key));
+        // The next box screen draws from the next row of the box table.
+        Assert.Equal(1, Game.Module<BoxRewardDataModule>().BoxRewardIndex);
         string picture = SingleBase<UIManager>.getInstance.GetView<GameResultUI>().GetComponentsInChildren<UnityEngine.UI.Image>().Single(i => i.name == "PicDouble").sprite.name;
         int multiple = new[] { 2, 3, 5, 7 }[picture[picture.Length - 1] - '4'];
         Game.Click("btnVideo");
