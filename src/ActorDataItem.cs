@@ -71,7 +71,7 @@ public class ActorDataItem : DataItemBase
                 {
                     string[] strings1 = item.Split(',');
                     AttributeAddition type = (AttributeAddition)int.Parse(strings1[0]);
-                    float value =  float.Parse(strings1[1]);
+                    float value =  float.Parse(strings1[1], System.Globalization.CultureInfo.InvariantCulture);
                     DicAttributeAddition[type] = value;
                 }
             }

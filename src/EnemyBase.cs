@@ -124,14 +124,14 @@ public class EnemyBase : MonoBase
 
         private set
         {
-            // Damage below zero clamps to 0, and reaching 0 calls OnDie; a further hit at 0 sets 0
-            // again and runs OnDie again.
+            // Damage below zero clamps to 0, and reaching 0 calls OnDie once; a further hit on a dead
+            // enemy does not die again.
             hp = value;
             if (hp < 0)
             {
                 hp = 0;
             }
-            if (hp == 0)
+            if (hp == 0 && !IsDie)
             {
                 OnDie();
             }
@@ -453,6 +453,8 @@ public class EnemyBase : MonoBase
     public void OnDespawn()
     {
         SetStoped( true);
+        EventManager.Remove("OnEnemyDie", OnEnemyDie);
+        EventManager.Remove("OnEnemyCanSeePlayer", OnEnemyCanSeePlayer);
 
         if (SectorDetect != null)
         {

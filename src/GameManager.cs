@@ -41,7 +41,10 @@ public class GameManager : SingletonMono<GameManager>
 
     void RefreshGameState()
     {
-        switch (GameState)
+        // A handler may change the state again (a loss goes on to Ready); the event still tells of
+        // the state it was raised for.
+        GameState state = GameState;
+        switch (state)
         {
             case GameState.Ready:
                 OnGameReady();
@@ -54,7 +57,7 @@ public class GameManager : SingletonMono<GameManager>
                 break;
         }
 
-        EventManager.Call("OnGameStateChange", _gameState);
+        EventManager.Call("OnGameStateChange", state);
     }
 
     /// <summary>

@@ -251,21 +251,21 @@ public static class GameTool
             }
             else
             {
+                isGetServerTiming = false;
                 if (www.isDone && www.downloadHandler != null)
                 {
-                    IsServerTimeDownload = true;
                     string hkTime = www.downloadHandler.text;
                     hkTime = hkTime.Substring(2, hkTime.Length - 2);
                     DateTime startTime = DateTime.MinValue;
                     startTime = TimeZone.CurrentTimeZone.ToLocalTime(new System.DateTime(1970, 1, 1)).AddMilliseconds(Convert.ToDouble(hkTime));
 
                     ServerTime = startTime;
+                    IsServerTimeDownload = true;
                     // Anchors the game-time counter so GetTime can add the time elapsed since this
                     // point.
                     GameTimerScend = GameApp.GameTime;
                     callBack(IsServerTimeDownload, ServerTime);
                 }
-                isGetServerTiming = false;
             }
         }
     }

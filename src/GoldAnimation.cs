@@ -142,8 +142,8 @@ public class GoldAnimation : MonoBase
     private IEnumerator YieldFlyTween()
     {
         yield return new WaitForSeconds(delayFly);
-        // The jump moves localPosition, but the flight moves world position and takes 0.3 s.
-        transform.DOMove(flyTraget, 0.3f).OnComplete(()=> {
+        // The jump moves localPosition, but the flight moves world position and takes flyDuration.
+        transform.DOMove(flyTraget, flyDuration).OnComplete(()=> {
             if (completeAction != null)
             {
                 completeAction(gameObject);

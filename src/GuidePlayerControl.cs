@@ -56,8 +56,8 @@ public class GuidePlayerControl : MonoBehaviour
     {
         PlayAnimation("Player");
 
-        // The setter only plans a new path when the target differs from the previous one by at
-        // least 1 unit; a closer target keeps the old path and end node.
+        // The setter only plans a new path when there is none or the target differs from the
+        // previous one by at least 1 unit; a closer target keeps the running path and end node.
         MovePoint = point;
 
         this.callback = callback;
@@ -87,7 +87,7 @@ public class GuidePlayerControl : MonoBehaviour
             // Both the path end and the line sit at a fixed height of 0.3.
             value.y = 0.3f;
 
-            if ((movePoint - value).magnitude >= 1f)
+            if ((movePoint - value).magnitude >= 1f || ListAStarPath.Count == 0)
             {
                 moveIndex = 1;
                 ListAStarPath.Clear();

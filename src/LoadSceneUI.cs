@@ -77,14 +77,15 @@ public class LoadSceneUI : UIBase
             RefreshProgress(nowProgress);
 
             // Completion needs both the reported progress to reach Proportion and the displayed
-            // bar to catch up. The loop never exits, so the callback runs again every frame until
-            // Close or another reset clears it.
+            // bar to catch up. The callback is taken before it runs, so it runs once per Init.
             if (allProgress >= Proportion && nowProgress >= allProgress)
             {
                 nowProgress = Proportion;
                 if (onCompleteEvent != null)
                 {
-                    onCompleteEvent();
+                    Action complete = onCompleteEvent;
+                    onCompleteEvent = null;
+                    complete();
                 }
             }
 

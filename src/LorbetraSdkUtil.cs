@@ -56,13 +56,16 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                jo.Call("unityShowAd", adPostionName, CALLBACK_OBJ, "OnAdCallback");
             }
         }
         catch (Exception ex)
         {
             Debug.LogError("Unity-ShowAD:" + ex);
+            // No ad was shown, so the caller hears of the failure at once.
+            if (callback != null)
+                callback(false);
         }
     }
     public bool IsEnabledAd(string adPostionName)
@@ -74,7 +77,7 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 result= jo.Call<bool>("unityIsEnabledAd", adPostionName);
             }
         }
@@ -91,7 +94,7 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 jo.Call("unityLogEvent", key, value);
             }
         }
@@ -106,10 +109,10 @@ public class LorbetraSdkUtil : MonoBehaviour
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 // The host supplies the map object, and each entry is copied into it with put
                 // before the event is sent.
-                AndroidJavaObject mapobject = jo.Call<AndroidJavaObject>("unityLogEventMap");
+                using AndroidJavaObject mapobject = jo.Call<AndroidJavaObject>("unityLogEventMap");
                 foreach (var k in dic)
                 {
                     mapobject.Call("put", k.Key, k.Value);

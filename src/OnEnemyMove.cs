@@ -83,8 +83,8 @@ public class OnEnemyMove : BehaviorDesigner.Runtime.Tasks.Action
     public override void OnStart()
     {
         base.OnStart();
-        // Assigning through the property recomputes the path only when the target has moved by at
-        // least 1 unit.
+        // Assigning through the property recomputes the path when none is left or the target has
+        // moved by at least 1 unit.
         MovePoints = (Vector3)MovePoint.GetValue();
         isPlay = false;
         isMove = true;
@@ -120,7 +120,7 @@ public class OnEnemyMove : BehaviorDesigner.Runtime.Tasks.Action
             // search.
             value.y = .3f;
             //如果与当前终点移动存储点的距离大于1，设置新的目标
-            if ((movePoint - value).magnitude >= 1)
+            if ((movePoint - value).magnitude >= 1 || aStarPath.Count == 0)
             {
                 // Starts at index 1, skipping the first path point.
                 moveIndex = 1;
@@ -182,8 +182,7 @@ public class OnEnemyMove : BehaviorDesigner.Runtime.Tasks.Action
         if (moveIndex >= aStarPath.Count)
         {
             isMove = false;
-            // The path is cleared once it is used up, so a later start with a nearby target has
-            // nothing to follow.
+            // The path is cleared once it is used up, so the next start plans a new one.
             aStarPath.Clear();
         }
     }

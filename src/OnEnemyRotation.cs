@@ -188,11 +188,9 @@ public class OnEnemyRotation : BehaviorDesigner.Runtime.Tasks.Action
         }
 
         time += Time.deltaTime;
-        // This interpolates raw Euler values rather than the shortest arc, so going from 270 to 0
-        // turns back through 270 degrees. Vector3.Lerp clamps t, so the last frame lands exactly
-        // on the target.
-        Vector3 temp = Vector3.Lerp(startEulerAngle,eulerAngles,time/rotateDuration);
-        transform.eulerAngles = temp;
+        // The turn takes the shorter way, so going from 270 to 0 turns through 90 degrees.
+        // Quaternion.Lerp clamps t, so the last frame lands on the target.
+        transform.rotation = Quaternion.Lerp(Quaternion.Euler(startEulerAngle), Quaternion.Euler(eulerAngles), time/rotateDuration);
         // Success is reported on the update after the turn completes.
         if (time >= rotateDuration)
         {

@@ -148,8 +148,10 @@ public class PlayerControl : SingletonMono<PlayerControl>
                 AgentLine.positionCount = 0;
                 break;
             case ActorState.Idle:
-                // Idle stops every tween on the transform, which includes a running knock-back.
+                // Idle stops every tween on the transform, which includes a running knock-back, so
+                // path movement is no longer held for it.
                 transform.DOKill(false);
+                isBackMove = false;
                 OnPlayeAni(PlayerInfo.getInstance.CurrActor.DataTemp.IdleAni);
                 AgentLine.gameObject.SetActive(false);
                 EndArrow.gameObject.SetActive(false);
@@ -268,8 +270,9 @@ public class PlayerControl : SingletonMono<PlayerControl>
             // All path points live at height 0.3, matching the line renderer height.
             value.y = 0.3f;
             // A new path is built only if the target moves by 0.3 or more, so chasing an enemy
-            // does not repath each frame for small moves.
-            if ((movePoint - value).magnitude >= 0.3f)
+            // does not repath each frame for small moves, or if the walk is over and the hero is
+            // 0.3 or more away from the target.
+            if ((movePoint - value).magnitude >= 0.3f || ListAStarPath.Count == 0 && (value.GetPosition() - GetPosition).magnitude >= 0.3f)
             {
                 moveIndex = 1;
                 ListAStarPath.Clear();

@@ -108,8 +108,7 @@ public class PlayerInfo : SingleBase<PlayerInfo>
 
         if (hp <= 0)
         {
-            // Only the local is zeroed; the stored HP may stay negative.
-            hp = 0;
+            this.hp = 0;
             isDie = true;
             EventManager.Call("OnPlayerDie");
         }
@@ -144,8 +143,10 @@ public class PlayerInfo : SingleBase<PlayerInfo>
     }
     public void SendReward(ItemType type, double value, bool isShowBox = false)
     {
-        Cost(type, value);
-        // A skin reward unlocks the skin; one already owned pays 1000 gold instead.
+        // A skin reward is not counted: it unlocks the skin, and one already owned pays 1000 gold
+        // instead.
+        if (type != ItemType.Skin)
+            Cost(type, value);
         if (type == ItemType.Skin)
         {
             var skinData = ActorDataModule.GetData((int)value);
@@ -401,8 +402,7 @@ public class PlayerInfo : SingleBase<PlayerInfo>
         moveSpeed = currActor.DataTemp.MoveSpeed;
         if (currActor.DicAttributeAddition.ContainsKey(AttributeAddition.MoveSpeed))
         {
-            // The speed bonus is cut to a whole number before it is added.
-            int add = (int)(currActor.DataTemp.MoveSpeed * currActor.DicAttributeAddition[AttributeAddition.MoveSpeed]);
+            float add = currActor.DataTemp.MoveSpeed * currActor.DicAttributeAddition[AttributeAddition.MoveSpeed];
             moveSpeed += add;
         }
 

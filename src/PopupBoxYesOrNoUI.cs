@@ -16,6 +16,9 @@ public class PopupBoxYesOrNoUI : PopupBoxYesUI
     public override void Open(PopupBoxData data)
     {
         base.Open(data);
+        // A queued box gets its No button when it is shown, not over the box showing now.
+        if (listQueue.Contains(data))
+            return;
         _popupBoxType = PopupBoxType.YesOrNo;
         lblBtnNoText.text = data.btnNoText;
         GameTool.SetBtnFunc(btnNo, () =>

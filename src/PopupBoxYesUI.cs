@@ -18,7 +18,7 @@ public class PopupBoxYesUI : PopupBoxUIBase
     /// <summary>
     /// Boxes opened while one is already showing wait here and are shown in order once it closes.
     /// </summary>
-    Queue<PopupBoxData> listQueue = new Queue<PopupBoxData>();
+    protected Queue<PopupBoxData> listQueue = new Queue<PopupBoxData>();
     bool isShowing = false;
 
     protected override void InitView()

@@ -51,7 +51,9 @@ public class ReStartUI : UIBase
     private void Restart()
     {
         // The countdown must stop before closing so that it cannot later close the popup again or
-        // end the game after a restart.
+        // end the game after a restart; once it has ended the game, a late video restarts nothing.
+        if (task == null)
+            return;
         task.Stop();
         task = null;
         SingleBase<PlayerInfo>.getInstance.Restart();

@@ -168,6 +168,8 @@ public class SectorDetect : MonoBehaviour
         // Stops Update from rebuilding until Init runs again after the object is reused from the
         // pool.
         isInit = false;
+        if (mesh != null)
+            Destroy(mesh);
         mesh = null;
         vertexs = null;
         triangles = null;

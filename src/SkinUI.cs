@@ -30,6 +30,12 @@ public class SkinUI : UIBase
         EventManager.Add("ITEM_NUM_CHANGE", OnItemNumChange);
     }
 
+    protected override void OnDisActive()
+    {
+        base.OnDisActive();
+        EventManager.Remove("ITEM_NUM_CHANGE", OnItemNumChange);
+    }
+
     /// <summary>
     /// Rebuilds the cost label and the button state whenever the gold count changes, so earning
     /// coins from the ad can enable the unlock button.

@@ -24,7 +24,7 @@ public class UMengSdk : MonoBehaviour
         {
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
-                AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
+                using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
                 // An empty value selects the one-argument Java overload.
                 if (value=="")
                 {

@@ -32,4 +32,10 @@ public class WaterUVAnimation : MonoBase
 
         material.SetTextureOffset("_MainTex", new Vector2(uvOff, 0));
     }
+
+    protected override void OnDestroy()
+    {
+        // The instanced copy belongs to this object alone.
+        Destroy(material);
+    }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -16,15 +17,25 @@ public class DataRuleTests
         Assert.Equal(expected, string.Join(" ", enemies.Select(e => e.Key + ":" + e.Value)));
     }
 
-    // Actor 2: Hp +20%; 3: damage +50%, speed +10% cut to a whole number (so none); 4: distance +20%, interval -20%.
+    // Actor 2: Hp +20%; 3: damage +50%, speed +10%; 4: distance +20%, interval -20%; read the same on a device
+    // whose decimal separator is a comma.
     [Theory]
     [InlineData(1, 100, 10, 1.5f, 0.5f, 4f)]
     [InlineData(2, 120, 10, 1.5f, 0.5f, 4f)]
-    [InlineData(3, 100, 15, 1.5f, 0.5f, 4f)]
+    [InlineData(3, 100, 15, 1.5f, 0.5f, 4.4f)]
     [InlineData(4, 100, 10, 1.8f, 0.4f, 4f)]
     public void EquippedSkinBonusesSetThePlayerStats(int actor, int hp, int damage, float distance, float interval, float speed)
     {
-        Game.Start();
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Game.Start();
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = culture;
+        }
         Game.Player.OnSkinUnLock(actor);
         Game.Player.OnSkinEquip(actor);
         Assert.Equal(actor, Game.Player.CurrActor.DataTemp.ID);
@@ -120,5 +131,7 @@ public class DataRuleTests
         // A skin already owned pays 1000 gold in its place.
         Game.Player.SendReward(ItemType.Skin, 3, true);
         Assert.Equal(100 + 200 + 300 + 1000, Game.Player.GetItemType(ItemType.Gold));
+        // A skin is not an item count.
+        Assert.Equal(0, Game.Player.GetItemType(ItemType.Skin));
     }
 }

@@ -208,10 +208,11 @@ public static class Game
 
 /// <summary>
 /// A local time server on a free port (the game's SERVER_TIME_URL): replies Reply, or "0=" and the Unix
-/// milliseconds of now, with the HTTP status Status.
+/// milliseconds of now, with the HTTP status Status; Requests counts what it got.
 /// </summary>
 public static class TimeServer
 {
+    public static int Requests;
     public static string Reply;
     public static int Status = 200;
     public static readonly string Url;
@@ -231,6 +232,7 @@ public static class TimeServer
             while (true)
             {
                 System.Net.HttpListenerContext context = listener.GetContext();
+                Interlocked.Increment(ref Requests);
                 byte[] body = System.Text.Encoding.ASCII.GetBytes(Reply ?? "0=" + DateTimeOffset.UtcNow.ToUnixTimeMilliseconds());
                 context.Response.StatusCode = Status;
                 context.Response.OutputStream.Write(body, 0, body.Length);

@@ -148,13 +148,17 @@ public class JobTests
         PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.Yes, title = "A", info = "first", num = 3, btnYesText = "OK", btnYesEvent = () => got.Add("yes A") });
         PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.YesOrNo, title = "B", btnYesText = "Yes", btnNoText = "No", btnNoEvent = () => got.Add("no B") });
         PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.Yes, title = "C", btnYesEvent = () => got.Add("yes C") });
+        PopupBoxManager.Show(new PopupBoxData { PopupBoxType = PopupBoxType.YesOrNo, title = "D", btnYesText = "Yes", btnNoText = "Later", btnYesEvent = () => got.Add("yes D"), btnNoEvent = () => got.Add("no D") });
         Assert.Equal(("A|X3|first|OK", "B|Yes|No"), (TextsOf(UI.GetView<PopupBoxYesUI>()), TextsOf(UI.GetView<PopupBoxYesOrNoUI>())));
         Game.Click("btnNo");
-        Assert.False(Game.IsOpen<PopupBoxYesOrNoUI>());
+        Assert.Equal("D|Yes|Later", TextsOf(UI.GetView<PopupBoxYesOrNoUI>()));
+        // A yes-or-no box's yes closes that box.
+        Game.Click("btnYes");
+        Assert.Equal((false, "A"), (Game.IsOpen<PopupBoxYesOrNoUI>(), Game.Texts<PopupBoxYesUI>()["lblTitle"]));
         Game.Click("btnYes");
         Assert.Equal("C", Game.Texts<PopupBoxYesUI>()["lblTitle"]);
         Game.Click("btnYes");
-        Assert.Equal(new[] { "no B", "yes A", "yes C" }, got);
+        Assert.Equal(new[] { "no B", "yes D", "yes A", "yes C" }, got);
         Assert.False(Game.IsOpen<PopupBoxYesUI>() || Game.IsOpen<PopupBoxRoot>());
         // A tip closes itself after two seconds.
         PopupBoxManager.ShowTip("hello");
@@ -276,5 +280,12 @@ public class JobTests
         PlayerPrefsTools.SetData("OffLineTime", GameTool.GetTime() - 59);
         Game.Start(keepPrefs: true, timeStatus: 500);
         Assert.False(Game.IsOpen<OffLineUI>());
+        // A loading screen left open when done calls back once.
+        int done = 0;
+        LoadSceneUI load = UI.Open<LoadSceneUI>();
+        load.Init(1, () => done++, true);
+        load.SetProgress(1);
+        Game.Step(40);
+        Assert.Equal((1, "Loading(100%)"), (done, Game.Texts<LoadSceneUI>()["lblSlider"]));
     }
 }

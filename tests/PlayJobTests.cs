@@ -63,9 +63,10 @@ public class PlayJobTests
         float maxX = 0;
         Assert.True(Game.StepUntil(() => (maxX = Math.Max(maxX, Hero.transform.position.x)) > 0 && Hero.ActorState == ActorState.Idle));
         Assert.Equal(new Vector3(-3.5f, 0.3f, 4.5f), Hero.transform.position);
-        // Round the wall's end (x 1), struck the guard on the way.
+        // Round the wall's end (x 1); then a tap on the guard chases and strikes it.
         Assert.InRange(maxX, 1, 2);
-        Assert.True(guard.IsDie);
+        TapWorld(guard.transform.position + Vector3.up * 0.75f);
+        Assert.True(Game.StepUntil(() => guard.IsDie));
         Assert.Equal(("1/2", 10.0, 1), (Game.Texts<MainUI>()["lblEnemyTotal"], Level.RewardGold, Game.Player.DicTaskID[3]));
         // The camera stops at the level's left edge.
         Assert.True(Camera.main.transform.position.x > Hero.transform.position.x + 1);
@@ -75,8 +76,11 @@ public class PlayJobTests
     public void Job04_AGuardSeesChasesAndHitsTheHeroUntilTheRestartPopup()
     {
         Play();
-        TapWorld(Level.listEnemy[0].transform.position + new Vector3(0, 0, 4));
-        EnemyBase guard = Level.listEnemy[1];
+        EnemyBase first = Level.listEnemy[0];
+        TapWorld(first.transform.position + Vector3.up * 0.75f);
+        Assert.True(Game.StepUntil(() => first.IsDie));
+        TapWorld(new Vector3(-3.5f, 0.3f, 4.5f));
+        EnemyBase guard = Level.listEnemy[0];
         bool spotted = false;
         Assert.True(Game.StepUntil(() => (spotted |= guard.EnemyState == EnemyState.Search) && Game.Player.HP < 100, 1800));
         // One hit: 20 damage, a redder tint, knocked back a unit away from the guard.
@@ -100,8 +104,32 @@ public class PlayJobTests
         Assert.Equal("Level 2", Game.Texts<MainUI>()["lblLevel"]);
         Game.Click("btnStartGame");
         SingleBase<UIManager>.getInstance.Open<ReStartUI>();
+        // The state event tells of the end, and of the Ready it goes on to, once each.
+        var states = new System.Collections.Generic.List<GameState>();
+        EventManager.Add("OnGameStateChange", s => states.Add((GameState)s));
         Game.Click("btnQuit");
         Assert.True(Game.StepUntil(() => State == GameState.Ready, 20));
+        Assert.Equal(new[] { GameState.Ready, GameState.End }, states.OrderBy(s => s));
+    }
+
+    [Fact]
+    public void AHeroKnockedBackAsTheGameEndsWalksAgainAndToTheCellItLastReached()
+    {
+        Play();
+        Vector3 cell = new Vector3(0.5f, 0.3f, -5.5f);
+        // Hit while walking, and the game lost before the knock-back is over.
+        TapWorld(cell + new Vector3(0, 0, -1));
+        Game.Step(3);
+        Hero.OnHit(Level.listEnemy[0], 0);
+        SingletonMono<GameManager>.Instance.ChangeState(GameState.End);
+        Game.Click("btnStartGame");
+        TapWorld(cell);
+        Assert.True(Game.StepUntil(() => Hero.transform.position == cell, 90));
+        // The next game starts the hero at its birth point; the same cell is walked to again.
+        SingletonMono<GameManager>.Instance.ChangeState(GameState.End);
+        Game.Click("btnStartGame");
+        TapWorld(cell);
+        Assert.True(Game.StepUntil(() => Hero.transform.position == cell, 90));
     }
 
     [Fact]
@@ -174,6 +202,14 @@ public class PlayJobTests
             Assert.Equal((step < 0, step < 2), (Level.GuideEnemyArray[0].gameObject.activeSelf, Level.GuideEnemyArray[1].gameObject.activeSelf));
         }
         Assert.Equal((GameState.End, false, 2), (State, SingletonMono<GameManager>.Instance.IsNewUserGuide, Game.Player.CurrLevel));
+        // Put back at the stop before and sent to the stop it had reached, the guide walks there again.
+        guide.position = Level.listPlayerPath[1];
+        bool back = false;
+        guide.GetComponent<GuidePlayerControl>().Move(Level.listPlayerPath[2], () => back = true);
+        Game.Step();
+        Assert.False(back);
+        Assert.True(Game.StepUntil(() => back));
+        Assert.Equal(Level.listPlayerPath[2].GetPosition(), guide.position.GetPosition());
         Assert.True(Game.StepUntil(() => Game.IsOpen<GameResultUI>(), 40));
         Assert.Equal("+20", Game.Texts<GameResultUI>()["lblGold"]);
         Game.Click("btnCollect");

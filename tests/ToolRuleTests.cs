@@ -43,5 +43,10 @@ public class ToolRuleTests
         GameTool.GetServetTime((ok, t) => isServer = ok);
         Assert.True(Game.WaitUntil(() => isServer != null));
         Assert.True(isServer);
+        // A reply that is no time leaves the device clock in use, and the next request is sent.
+        Game.Start(timeReply: "0=noon");
+        int sent = TimeServer.Requests;
+        Assert.True(Game.WaitUntil(() => { GameTool.GetServetTime((ok, t) => { }); return TimeServer.Requests >= sent + 2; }));
+        Assert.False(GameTool.IsServerTimeDownload);
     }
 }
