@@ -59,19 +59,19 @@ public class ActorDataItem : DataItemBase
         }
         // Read after the block above, so it picks up the value just saved for character 1.
         isEquip =  PlayerPrefsTools.GetData<bool>("Actor_Eauip_" + dataTemp.ID, false);
-        string temp = dataTemp.AttributeAddition;
-        if (!string.IsNullOrEmpty(temp))
+        string attributeText = dataTemp.AttributeAddition;
+        if (!string.IsNullOrEmpty(attributeText))
         {
             // Format "type,value;type,value"; empty segments are skipped, a malformed segment
             // throws.
-            string[] strings = temp.Split(';');
-            foreach (var item in strings)
+            string[] segments = attributeText.Split(';');
+            foreach (var item in segments)
             {
                 if (!string.IsNullOrEmpty(item))
                 {
-                    string[] strings1 = item.Split(',');
-                    AttributeAddition type = (AttributeAddition)int.Parse(strings1[0]);
-                    float value =  float.Parse(strings1[1], System.Globalization.CultureInfo.InvariantCulture);
+                    string[] parts = item.Split(',');
+                    AttributeAddition type = (AttributeAddition)int.Parse(parts[0]);
+                    float value =  float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture);
                     DicAttributeAddition[type] = value;
                 }
             }

@@ -14,10 +14,10 @@ public class ActorDataModule : DataModuleBase
         IList<Actor_Item> all = DataModuleManger.localModelManager.GetActor_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all.Count; i++)
         {
-            ActorDataItem temp = new ActorDataItem(all[i]);
+            ActorDataItem actor = new ActorDataItem(all[i]);
             // A duplicate ID overwrites the dictionary entry, but both rows stay in listData.
-            dicData[temp.DataTemp.ID] = temp;
-            listData.Add(temp);
+            dicData[actor.DataTemp.ID] = actor;
+            listData.Add(actor);
         }
     }
 
@@ -37,16 +37,16 @@ public class ActorDataModule : DataModuleBase
     /// <returns></returns>
     public List<ActorDataItem> GetNoLockDataArray()
     {
-        List<ActorDataItem> temp = new List<ActorDataItem>();
+        List<ActorDataItem> lockedActors = new List<ActorDataItem>();
         foreach (var item in dicData)
         {
             if (item.Value.IsLock)
             {
-                temp.Add(item.Value);
+                lockedActors.Add(item.Value);
             }
         }
 
-        return temp;
+        return lockedActors;
     }
 
     /// <summary>

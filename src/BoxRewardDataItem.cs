@@ -20,17 +20,16 @@ public class BoxRewardDataItem : DataItemBase
     {
         this.dataTemp = dataTemp;
         // RewardId is a comma list of entry IDs; an unknown ID adds a null to the list.
-        string[] s = dataTemp.RewardId.Split(',');
-        for (int i = 0; i < s.Length; i++)
+        string[] rewardIds = dataTemp.RewardId.Split(',');
+        for (int i = 0; i < rewardIds.Length; i++)
         {
-            if (string.IsNullOrEmpty(s[i]))
+            if (string.IsNullOrEmpty(rewardIds[i]))
             {
                 continue;
             }
 
-            int id =  int.Parse(s[i]);
-            BoxRewardDataTemp temp = dataModule.GetTempData(id);
-            listRewardTemp.Add(temp);
+            int id =  int.Parse(rewardIds[i]);
+            listRewardTemp.Add(dataModule.GetTempData(id));
         }
     }
     

@@ -20,8 +20,8 @@ public class BoxRewardDataModule : DataModuleBase
         var all_reward = DataModuleManger.localModelManager.GetBoxReward_RewardModelInstance().GetAllElements();
         for (int i = 0; i < all_reward.Count; i++)
         {
-            var temp = new BoxRewardDataReward(all_reward[i]);
-            dicDataReward[temp.DataTemp.ID] = temp;
+            var reward = new BoxRewardDataReward(all_reward[i]);
+            dicDataReward[reward.DataTemp.ID] = reward;
         }
         
             
@@ -29,16 +29,16 @@ public class BoxRewardDataModule : DataModuleBase
         var all_temp = DataModuleManger.localModelManager.GetBoxReward_TempModelInstance().GetAllElements();
         for (int i = 0; i < all_temp.Count; i++)
         {
-            var temp = new BoxRewardDataTemp(all_temp[i]);
-            dicDataTemp[temp.DataTemp.ID] = temp;
+            var entry = new BoxRewardDataTemp(all_temp[i]);
+            dicDataTemp[entry.DataTemp.ID] = entry;
         }
 
         IList<BoxReward_Item> all = DataModuleManger.localModelManager.GetBoxReward_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all.Count; i++)
         {
-            var temp = new BoxRewardDataItem(all[i],this);
-            dicData[temp.DataTemp.ID] = temp;
-            listData.Add(temp);
+            var box = new BoxRewardDataItem(all[i],this);
+            dicData[box.DataTemp.ID] = box;
+            listData.Add(box);
         }
     }
 
@@ -49,15 +49,15 @@ public class BoxRewardDataModule : DataModuleBase
     {
         get
         {
-            int temp= PlayerPrefsTools.GetData<int>("BoxRewardIndex", 0);
+            int index= PlayerPrefsTools.GetData<int>("BoxRewardIndex", 0);
             // Clamped to the last box, so once past the end the last box repeats; empty listData
             // gives -1.
-            if (temp >=listData.Count)
+            if (index >=listData.Count)
             {
-                temp = listData.Count - 1;
+                index = listData.Count - 1;
             }
 
-            return temp;
+            return index;
         }
         set => PlayerPrefsTools.SetData("BoxRewardIndex",value);
     }

@@ -41,12 +41,12 @@ public class BoxRewardDataTemp : DataItemBase
     public BoxRewardDataTemp(BoxReward_Temp dataTemp)
     {
         this.dataTemp = dataTemp;
-        string[] temp = dataTemp.RewardInfo.Split(',');
+        string[] fields = dataTemp.RewardInfo.Split(',');
 
-        rewardType = (RewardType) int.Parse(temp[0]);
-        rewardId = int.Parse(temp[1]);
-        num = int.Parse(temp[2]);
-        weight = int.Parse(temp[3]);
+        rewardType = (RewardType) int.Parse(fields[0]);
+        rewardId = int.Parse(fields[1]);
+        num = int.Parse(fields[2]);
+        weight = int.Parse(fields[3]);
     }
 
 
@@ -67,34 +67,34 @@ public class BoxRewardDataTemp : DataItemBase
             case RewardType.Skin:
                 if (RewardItemID==-1)
                 {
-                    List<int> array =
+                    List<int> poolIds =
                         DataModuleManger.GetDataModule<BoxRewardDataModule>().GetRewardData(rewardId).GetRewardId();
-                    List<int> list = new List<int>();
-                    for (int i = 0; i < array.Count; i++)
+                    List<int> lockedIds = new List<int>();
+                    for (int i = 0; i < poolIds.Count; i++)
                     {
                         
-                        ActorDataItem y = DataModuleManger.GetDataModule<ActorDataModule>().GetData(array[i]);
-                        if (y==null)
+                        ActorDataItem actor = DataModuleManger.GetDataModule<ActorDataModule>().GetData(poolIds[i]);
+                        if (actor==null)
                         {
                             continue;
                         }
 
-                        if (!y.IsLock)
+                        if (!actor.IsLock)
                         {
                             continue;
                         }
-                        list.Add(array[i]);
+                        lockedIds.Add(poolIds[i]);
                     }
-                    if (list.Count > 0)
+                    if (lockedIds.Count > 0)
                     {
-                        int index= UnityEngine.Random.Range(0, list.Count);
-                        RewardItemID = list[index];
+                        int index= UnityEngine.Random.Range(0, lockedIds.Count);
+                        RewardItemID = lockedIds[index];
                     }
                 }
 
                 
-                ActorDataItem temp = DataModuleManger.GetDataModule<ActorDataModule>().GetData(RewardItemID);
-                if (temp == null || !temp.IsLock)
+                ActorDataItem rewardActor = DataModuleManger.GetDataModule<ActorDataModule>().GetData(RewardItemID);
+                if (rewardActor == null || !rewardActor.IsLock)
                 {
                     // 替换掉解锁的道具
                     num = 1000;

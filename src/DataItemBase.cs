@@ -9,7 +9,7 @@ public class DataItemBase
     }
 
     /// <summary>
-    /// Never read in the shown code.
+    /// Never read.
     /// </summary>
     protected bool isInit = true;
 }

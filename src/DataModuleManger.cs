@@ -75,12 +75,12 @@ public class DataModuleManger : SingleBase<DataModuleManger>
     }
     public static T GetDataModule<T>() where T : DataModuleBase
     {
-        string str = typeof(T).ToString();
-        if (SingleBase<DataModuleManger>.getInstance.dmDic.ContainsKey(str))
+        string key = typeof(T).ToString();
+        if (SingleBase<DataModuleManger>.getInstance.dmDic.ContainsKey(key))
         {
 
             // Returns null if the module is not registered.
-            return SingleBase<DataModuleManger>.getInstance.dmDic[str] as T;
+            return SingleBase<DataModuleManger>.getInstance.dmDic[key] as T;
         }
         return default(T);
     }

@@ -14,10 +14,10 @@ public class EnemyDataModule : DataModuleBase
         IList<Enemy_Item> all = DataModuleManger.localModelManager.GetEnemy_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all.Count; i++)
         {
-            EnemyDataItem temp = new EnemyDataItem(all[i]);
-            dicData[temp.DataTemp.ID] = temp;
+            EnemyDataItem enemy = new EnemyDataItem(all[i]);
+            dicData[enemy.DataTemp.ID] = enemy;
             // If several rows share a type, the last one loaded wins the type lookup.
-            dicTypeData[temp.EnemyType] = temp;
+            dicTypeData[enemy.EnemyType] = enemy;
         }
     }
 

@@ -13,9 +13,9 @@ public class LanguageDataConfig:DataItemBase
         get { return dataTemp; }
     }
 
-    public LanguageDataConfig(Language_Config temp)
+    public LanguageDataConfig(Language_Config config)
     {
-        dataTemp = temp;
+        dataTemp = config;
         
         // EnumIndex is cast straight to LanguageType, so table values must match the enum.
         languageType = (LanguageType)dataTemp.EnumIndex;

@@ -12,9 +12,9 @@ public class LanguageDataItem : DataItemBase
         get { return dataTemp; }
     }
 
-    public LanguageDataItem(Language_Item temp)
+    public LanguageDataItem(Language_Item item)
     {
-        dataTemp = temp;
+        dataTemp = item;
     }
     
 }

@@ -17,16 +17,16 @@ public class LanguageDataModule:DataModuleBase
         IList<Language_Item> all_item =  DataModuleManger.localModelManager.GetLanguage_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all_item.Count ; i++)
         {
-            LanguageDataItem temp = new LanguageDataItem(all_item[i]);
+            LanguageDataItem item = new LanguageDataItem(all_item[i]);
             // Keyed by the lowercase id field, not an ID property.
-            dicDataItem[all_item[i].id] = temp;
+            dicDataItem[all_item[i].id] = item;
         }
         
         IList<Language_Config> all_config =  DataModuleManger.localModelManager.GetLanguage_ConfigModelInstance().GetAllElements();
         for (int i = 0; i < all_config.Count ; i++)
         {
-            LanguageDataConfig temp = new LanguageDataConfig(all_config[i]);
-            dicDataConfig[all_config[i].ID] = temp;
+            LanguageDataConfig config = new LanguageDataConfig(all_config[i]);
+            dicDataConfig[all_config[i].ID] = config;
         }
     }
 

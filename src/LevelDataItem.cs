@@ -27,18 +27,18 @@ public class LevelDataItem : DataItemBase
     {
         this.dataTemp = dataTemp;
         // Format "type,count;type,count"; a repeated type keeps the last count.
-        string[] temp = dataTemp.Enemy.Split(';');
-        foreach (var item in temp)
+        string[] entries = dataTemp.Enemy.Split(';');
+        foreach (var item in entries)
         {
             if (string.IsNullOrEmpty(item))
             {
                 continue;
             }
 
-            string[] s = item.Split(',');
-            int enemyType = int.Parse(s[0]);
-            int value = int.Parse(s[1]);
-            dicEnemy[enemyType] = value;
+            string[] parts = item.Split(',');
+            int enemyType = int.Parse(parts[0]);
+            int count = int.Parse(parts[1]);
+            dicEnemy[enemyType] = count;
         }
     }
 }

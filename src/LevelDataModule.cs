@@ -12,8 +12,8 @@ public class LevelDataModule : DataModuleBase
         IList<Level_Item> all = DataModuleManger.localModelManager.GetLevel_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all.Count; i++)
         {
-            LevelDataItem temp = new LevelDataItem(all[i]);
-            dicData[temp.DataTemp.ID] = temp;
+            LevelDataItem level = new LevelDataItem(all[i]);
+            dicData[level.DataTemp.ID] = level;
         }
     }
 

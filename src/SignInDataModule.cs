@@ -25,9 +25,9 @@ public class SignInDataModule : DataModuleBase
         IList<SignIn_Item> all = DataModuleManger.localModelManager.GetSignIn_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all.Count; i++)
         {
-            SignInDataItem temp = new SignInDataItem(all[i]);
-            dicData[temp.DataTemp.ID] = temp;
-            listData.Add(temp);
+            SignInDataItem day = new SignInDataItem(all[i]);
+            dicData[day.DataTemp.ID] = day;
+            listData.Add(day);
         }
     }
 
@@ -48,9 +48,9 @@ public class SignInDataModule : DataModuleBase
     /// <returns></returns>
     public bool IsSignInToDay(DateTime time)
     {
-        string t = GameTool.DateTimeToString(time);
+        string dateText = GameTool.DateTimeToString(time);
         // Same-day test is a substring match against the saved date string.
-        if (SignInLastCollectTime.Contains(t))
+        if (SignInLastCollectTime.Contains(dateText))
         {
             return true;
         }

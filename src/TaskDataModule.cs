@@ -17,23 +17,23 @@ public class TaskDataModule : DataModuleBase
         IList<Task_Item> all = DataModuleManger.localModelManager.GetTask_ItemModelInstance().GetAllElements();
         for (int i = 0; i < all.Count; i++)
         {
-            TaskDataItem temp = new TaskDataItem(all[i]);
-            if (!dicTypeData.ContainsKey(temp.Type))
+            TaskDataItem task = new TaskDataItem(all[i]);
+            if (!dicTypeData.ContainsKey(task.Type))
             {
-                dicTypeData[temp.Type] = new List<TaskDataItem>();
+                dicTypeData[task.Type] = new List<TaskDataItem>();
             }
 
             // Unreachable after the add above, but harmless.
-            if (dicTypeData[temp.Type] == null)
+            if (dicTypeData[task.Type] == null)
             {
-                dicTypeData[temp.Type] = new List<TaskDataItem>();
+                dicTypeData[task.Type] = new List<TaskDataItem>();
             }
-            dicTypeData[temp.Type].Add(temp);
-            dicData[temp.DataTemp.ID] = temp;
+            dicTypeData[task.Type].Add(task);
+            dicData[task.DataTemp.ID] = task;
             // Only tasks still waiting at load time are candidates for GetDataArry.
-            if (temp.TaskState == TaskState.Wait)
+            if (task.TaskState == TaskState.Wait)
             {
-                dicNotFinishedData[temp.DataTemp.ID] = temp;
+                dicNotFinishedData[task.DataTemp.ID] = task;
             }
 
         }
@@ -67,10 +67,10 @@ public class TaskDataModule : DataModuleBase
     /// <returns></returns>
     public List<TaskDataItem> GetDataArry(int total)
     {
-        List<TaskDataItem> temp = new List<TaskDataItem>();
+        List<TaskDataItem> tasks = new List<TaskDataItem>();
         if (dicNotFinishedData.Count==0)
         {
-            return temp;
+            return tasks;
 
         }
         foreach (var item in dicNotFinishedData)
@@ -80,8 +80,8 @@ public class TaskDataModule : DataModuleBase
             {
                 if (item.Value.TaskState == TaskState.Wait)
                 {
-                    temp.Add(item.Value);
-                    if (temp.Count == total)
+                    tasks.Add(item.Value);
+                    if (tasks.Count == total)
                     {
                         // Stops once total tasks are found; a total of 0 or less never matches, so
                         // all are returned.
@@ -92,7 +92,7 @@ public class TaskDataModule : DataModuleBase
         }
 
         
-        return temp;
+        return tasks;
     }
 
     public void SetComplete(int taskID)
