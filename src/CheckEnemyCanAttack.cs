@@ -41,10 +41,10 @@ public class CheckEnemyCanAttack : BehaviorDesigner.Runtime.Tasks.Conditional
         if (enemyBase.CheckPlayerIsRange(angle,distance))
         {
             // Listeners read index 0 as the enemy and index 1 as the player position.
-            object[] obj = new object[2];
-            obj[0] = enemyBase;
-            obj[1] = SingletonMono<PlayerControl>.Instance.transform.position;
-            EventManager.Call("OnEnemyCanSeePlayer", obj);
+            object[] payload = new object[2];
+            payload[0] = enemyBase;
+            payload[1] = SingletonMono<PlayerControl>.Instance.transform.position;
+            EventManager.Call("OnEnemyCanSeePlayer", payload);
             enemyBase.ChasePalyerTime = 0;
             return BehaviorDesigner.Runtime.Tasks.TaskStatus.Success;
         }

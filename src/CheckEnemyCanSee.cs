@@ -56,10 +56,10 @@ public class CheckEnemyCanSee : BehaviorDesigner.Runtime.Tasks.Conditional
         {
             // The payload has the same layout as in CheckEnemyCanAttack: enemy first, then player
             // position.
-            object[] obj = new object[2];
-            obj[0] = this.EnemyBase;
-            obj[1] = SingletonMono<PlayerControl>.Instance.transform.position;
-            EventManager.Call("OnEnemyCanSeePlayer", obj);
+            object[] payload = new object[2];
+            payload[0] = this.EnemyBase;
+            payload[1] = SingletonMono<PlayerControl>.Instance.transform.position;
+            EventManager.Call("OnEnemyCanSeePlayer", payload);
             // Also stores the player position as the target, so a following move task heads there.
             // On failure MovePoint keeps its old value.
             MovePoint.SetValue(SingletonMono<PlayerControl>.Instance.transform.position);

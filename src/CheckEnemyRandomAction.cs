@@ -21,7 +21,7 @@ public class CheckEnemyRandomAction : Conditional
     /// <summary>
     /// 敌人基类
     /// </summary>
-    private EnemyBase enemTemp;
+    private EnemyBase enemyBase;
 
     /// <summary>
     /// 随机事件的随机时间
@@ -35,7 +35,7 @@ public class CheckEnemyRandomAction : Conditional
 
     public override void OnAwake()
     {
-        enemTemp = transform.GetComponent<EnemyBase>();
+        enemyBase = transform.GetComponent<EnemyBase>();
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ public class CheckEnemyRandomAction : Conditional
         isRandom = randomTime <= 0;
         if (isRandom)
         {
-            randomTime = Random.Range(enemTemp.RandomBehaviorMinCd, enemTemp.RandomBehaviorMaxCd);
+            randomTime = Random.Range(enemyBase.RandomBehaviorMinCd, enemyBase.RandomBehaviorMaxCd);
             RandomTime.SetValue(randomTime);
         }
     }
@@ -59,7 +59,7 @@ public class CheckEnemyRandomAction : Conditional
         {
             // The int overload of Random.Range excludes its upper bound, so the index runs from 0
             // to Count-1.
-            int randomActionIndex = Random.Range(0, enemTemp.listRandomBehaviors.Count);
+            int randomActionIndex = Random.Range(0, enemyBase.listRandomBehaviors.Count);
             ActionIndex.SetValue(randomActionIndex);
 
             return TaskStatus.Success;

@@ -41,8 +41,8 @@ public class CheckMovePoint : Conditional
             }
             // The target stops one unit short of the hit. A hit 5 units ahead gives a target 4
             // units ahead.
-            Vector3 v3 = hit.point + transform.forward * -1;
-            MovePoint.SetValue(v3);
+            Vector3 stopPoint = hit.point + transform.forward * -1;
+            MovePoint.SetValue(stopPoint);
             return TaskStatus.Success;
         }
         return TaskStatus.Failure;

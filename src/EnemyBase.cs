@@ -351,13 +351,13 @@ public class EnemyBase : MonoBase
     {
         // The payload is expected as [sender EnemyBase, seen position]; the sender ignores its own
         // call.
-        object[] objs = (object[])o;
-        if ((EnemyBase)objs[0] != this)
+        object[] payload = (object[])o;
+        if ((EnemyBase)payload[0] != this)
         {
             // The range is measured from this enemy to the player, not to the sender.
             if (Vector3.Distance(SingletonMono<PlayerControl>.Instance.transform.position, transform.position) <= EnemyData.DataTemp.ListenRangeB)
             {
-                Vector3 pos = (Vector3)objs[1];
+                Vector3 pos = (Vector3)payload[1];
                 BehaviorTree.GetVariable("MovePoint").SetValue(pos);
                 BehaviorTree.SendEvent("OnCanSeePlayer");
             }
@@ -387,21 +387,21 @@ public class EnemyBase : MonoBase
         // An angle of 360 or more means all-round vision, with no obstacle test.
         if(angle < 360)
         {
-            Vector3 t1 = SingletonMono<PlayerControl>.Instance.GetPosition - GetPosition;
-            t1.y = 0;
-            Vector3 t2 = (transform.forward * 1 + transform.position - transform.position);
-            t2.y = 0;
+            Vector3 toPlayer = SingletonMono<PlayerControl>.Instance.GetPosition - GetPosition;
+            toPlayer.y = 0;
+            Vector3 facing = (transform.forward * 1 + transform.position - transform.position);
+            facing.y = 0;
             // The cone angle is the full width, so the half-angle to the player is doubled; with a
             // 90 cone the player is seen within 45 either side of forward.
-            if (Vector3.Angle(t1, t2) * 2 < angle)
+            if (Vector3.Angle(toPlayer, facing) * 2 < angle)
             {
                 Vector3 posOffet = SingletonMono<PlayerControl>.Instance.transform.position - transform.position;
-                float palyerVecSqrMagnitude = Vector3.Distance(SingletonMono<PlayerControl>.Instance.transform.position, transform.position);
+                float playerDistance = Vector3.Distance(SingletonMono<PlayerControl>.Instance.transform.position, transform.position);
                 Ray ray = new Ray(transform.position, posOffet);
 
                 // Only a hit tagged Obs blocks sight; any other collider in between leaves the
                 // player visible.
-                if (Physics.Raycast(ray, out RaycastHit hit, palyerVecSqrMagnitude))
+                if (Physics.Raycast(ray, out RaycastHit hit, playerDistance))
                 {
                     if (hit.collider.CompareTag("Obs"))
                     {

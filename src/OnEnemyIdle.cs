@@ -61,9 +61,9 @@ public class OnEnemyIdle : BehaviorDesigner.Runtime.Tasks.Action
             case TriggerBehaviorType.Random:
                 // ActionIndex must be a valid index into listRandomBehaviors. paramsValue1 and
                 // paramsValue2 are read as the minimum and maximum in seconds.
-                EnemyBase.RandomBehavior temp =  enemyBase.listRandomBehaviors[(int)ActionIndex.GetValue()];
-                durationMin = temp.paramsValue1;
-                durationMax = temp.paramsValue2;
+                EnemyBase.RandomBehavior behavior =  enemyBase.listRandomBehaviors[(int)ActionIndex.GetValue()];
+                durationMin = behavior.paramsValue1;
+                durationMax = behavior.paramsValue2;
                 break;
             case TriggerBehaviorType.TriggerBox:
                 durationMin =(float) IdleMinTime.GetValue();

@@ -149,10 +149,10 @@ public class OnEnemyMove : BehaviorDesigner.Runtime.Tasks.Action
         // ends the move.
         if (aStarPath.Count>=2)
         {
-            Quaternion tempA = Quaternion.LookRotation(
+            Quaternion lookRotation = Quaternion.LookRotation(
                 GameTool.GetPosition(aStarPath[moveIndex]) - GameTool.GetPosition(transform.position));
-            tempA = Quaternion.Euler(0, tempA.eulerAngles.y, 0);
-            transform.rotation = Quaternion.Lerp(transform.rotation, tempA, Time.deltaTime * rotateSpeed);
+            lookRotation = Quaternion.Euler(0, lookRotation.eulerAngles.y, 0);
+            transform.rotation = Quaternion.Lerp(transform.rotation, lookRotation, Time.deltaTime * rotateSpeed);
             // Speed follows the current shared state, so a state change alters speed mid-path.
             transform.position = Vector3.MoveTowards(transform.position, aStarPath[moveIndex],
                 Time.deltaTime * dicSpeed[(EnemyState) enemyState.GetValue()]);

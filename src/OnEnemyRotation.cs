@@ -70,26 +70,26 @@ public class OnEnemyRotation : BehaviorDesigner.Runtime.Tasks.Action
                 // The angle field keeps its value between runs, so this holds the previous turn's
                 // target.
                 lastAngle = angle;
-                List<float> tempRoatateAngle = new List<float>();
+                List<float> openAngles = new List<float>();
                 for (int i = 0; i < rotationAnglePool.Length; i++)
                 {
                     // Keeps only directions with no "Obs" obstacle within 2 units.
                     if (CheckObs(rotationAnglePool[i]))
                     {
-                        tempRoatateAngle.Add(rotationAnglePool[i]);
+                        openAngles.Add(rotationAnglePool[i]);
                     }
                 }
             
                 // When every direction is blocked, any pool angle may be picked.
-                if (tempRoatateAngle.Count == 0)
+                if (openAngles.Count == 0)
                 {
-                    int r = Random.Range(0,rotationAnglePool.Length);
-                    angle = rotationAnglePool[r];
+                    int index = Random.Range(0,rotationAnglePool.Length);
+                    angle = rotationAnglePool[index];
                 }
                 else
                 {
-                    int r = Random.Range(0,tempRoatateAngle.Count);
-                    angle = tempRoatateAngle[r];
+                    int index = Random.Range(0,openAngles.Count);
+                    angle = openAngles[index];
                 }
             
                 // When the new angle is exactly opposite the last one, it is shifted by 90 degrees
@@ -112,9 +112,9 @@ public class OnEnemyRotation : BehaviorDesigner.Runtime.Tasks.Action
                 break;
                 
             case TriggerBehaviorType.Random:
-                EnemyBase.RandomBehavior temp =  enemyBase.listRandomBehaviors[(int)ActionIndex.GetValue()];
+                EnemyBase.RandomBehavior behavior =  enemyBase.listRandomBehaviors[(int)ActionIndex.GetValue()];
                 // A random behaviour entry stores its target yaw in paramsValue1.
-                angle = temp.paramsValue1;
+                angle = behavior.paramsValue1;
                 lastAngle = angle;
                 break;
             case TriggerBehaviorType.TriggerBox:

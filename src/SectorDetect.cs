@@ -115,12 +115,12 @@ public class SectorDetect : MonoBehaviour
             else
                 distance = range;//返回最大视线距离
                                  //采样点计算
-            Vector3 p = new Vector3(transform.localPosition.x + distance * dir.x / dir.magnitude, transform.localPosition.y, transform.localPosition.z + distance * dir.z / dir.magnitude);
+            Vector3 samplePoint = new Vector3(transform.localPosition.x + distance * dir.x / dir.magnitude, transform.localPosition.y, transform.localPosition.z + distance * dir.z / dir.magnitude);
             //坐标转换
-            p = transform.InverseTransformPoint(p);
+            samplePoint = transform.InverseTransformPoint(samplePoint);
             //存储顶点
             if (i <= segments)
-                vertexs[i++] = p;
+                vertexs[i++] = samplePoint;
         }
 
         //以扇形最中间点画的顶点中心线标识为准，一共画顶点数-1次扇形，每次扇形画线时对应的顶点索引
@@ -131,14 +131,14 @@ public class SectorDetect : MonoBehaviour
         triangles = new int[segments * 3];
         // Builds a fan around vertex 0. The loop writes segments - 1 triangles, (0,1,2), (0,2,3)
         // and so on; the last three entries stay 0 and form an empty triangle.
-        int n1 = 0, n2 = 1;
-        while (n1 < segments * 3 - 3)
+        int triangleIndex = 0, vertexIndex = 1;
+        while (triangleIndex < segments * 3 - 3)
         {
-            triangles[n1] = 0;
-            triangles[n1 + 1] = n2;
-            triangles[n1 + 2] = n2 + 1;
-            n1 += 3;
-            n2 += 1;
+            triangles[triangleIndex] = 0;
+            triangles[triangleIndex + 1] = vertexIndex;
+            triangles[triangleIndex + 2] = vertexIndex + 1;
+            triangleIndex += 3;
+            vertexIndex += 1;
         }
 
         //画出网格

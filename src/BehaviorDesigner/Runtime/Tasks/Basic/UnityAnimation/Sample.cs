@@ -18,7 +18,7 @@ namespace BehaviorDesigner.Runtime.Tasks.Basic.UnityAnimation
 			GameObject defaultGameObject = GetDefaultGameObject(targetGameObject.Value);
 			// The Animation lookup is cached and redone only when the resolved GameObject differs
 			// from the one used on the previous start.
-			if ((Object)defaultGameObject != (Object)prevGameObject)
+			if (defaultGameObject != prevGameObject)
 			{
 				animation = defaultGameObject.GetComponent<Animation>();
 				prevGameObject = defaultGameObject;
@@ -27,10 +27,10 @@ namespace BehaviorDesigner.Runtime.Tasks.Basic.UnityAnimation
 
 		public override TaskStatus OnUpdate()
 		{
-			// The cast uses Unity's equality, so a destroyed component also counts as null.
-			if ((Object)animation == (Object)null)
+			// Unity's equality counts a destroyed component as null too.
+			if (animation == null)
 			{
-				Debug.LogWarning((object)"Animation is null");
+				Debug.LogWarning("Animation is null");
 				return TaskStatus.Failure;
 			}
 			animation.Sample();
