@@ -7,7 +7,7 @@ public class CameraFollow : SingletonMono<CameraFollow>
     public Vector3 posOff;
     public Vector2 wallOff;
 
-    Transform[] obj;
+    Transform[] testCubes;
     public Transform[] wall;
     Camera _camera;
     bool isInit;
@@ -61,74 +61,74 @@ public class CameraFollow : SingletonMono<CameraFollow>
         // The camera's height above the ground plane sets the distance at which the view corners
         // are sampled.
         float d_y = preTemp.position.y - PlaneTarget.position.y;
-        Vector3[] vs = GameTool.GetCameraFovPositionByDistance(_camera, d_y, preTemp);
+        Vector3[] viewCorners = GameTool.GetCameraFovPositionByDistance(_camera, d_y, preTemp);
         float diff_x = 0;
         float diff_y = 0;
         bool isAdd_x= false;
         bool isAdd_y = false;
         // Corners 0 and 1 are checked against the left and right walls; corners 0 and 2 against
         // the far and near walls along z. wallOff widens each wall by its x or y amount.
-        if (vs[0].x < wall[0].position.x - wallOff.x)
+        if (viewCorners[0].x < wall[0].position.x - wallOff.x)
         {
-            diff_x = wall[0].position.x - wallOff.x - vs[0].x;
+            diff_x = wall[0].position.x - wallOff.x - viewCorners[0].x;
             isAdd_x = true;
         }
-        else if (vs[1].x > wall[1].position.x + wallOff.x)
+        else if (viewCorners[1].x > wall[1].position.x + wallOff.x)
         {
-            diff_x = vs[1].x - (wall[1].position.x + wallOff.x);
+            diff_x = viewCorners[1].x - (wall[1].position.x + wallOff.x);
             isAdd_x = false;
         }
-        if (vs[0].z > wall[1].position.z + wallOff.y)
+        if (viewCorners[0].z > wall[1].position.z + wallOff.y)
         {
-            diff_y = vs[0].z - (wall[1].position.z + wallOff.y);
+            diff_y = viewCorners[0].z - (wall[1].position.z + wallOff.y);
             isAdd_y = false;
         }
-        else if (vs[2].z < wall[0].position.z - wallOff.y)
+        else if (viewCorners[2].z < wall[0].position.z - wallOff.y)
         {
-            diff_y = wall[0].position.z - wallOff.y - vs[2].z;
+            diff_y = wall[0].position.z - wallOff.y - viewCorners[2].z;
             isAdd_y = true;
         }
         // The view is shifted by just the overshoot, so the edge that went past a wall lands on
         // it.
-        var v1 = preTemp.position;
+        var newPos = preTemp.position;
         if (isAdd_x)
         {
-            v1.x += diff_x;
+            newPos.x += diff_x;
         }
         else
         {
-            v1.x -= diff_x;
+            newPos.x -= diff_x;
         }
         if (isAdd_y)
         {
-            v1.z += diff_y;
+            newPos.z += diff_y;
         }
         else
         {
-            v1.z -= diff_y;
+            newPos.z -= diff_y;
         }
-        preTemp.position = v1;
+        preTemp.position = newPos;
         this.transform.position = preTemp.position;
     }
 
     /// <summary>
     /// Debug helper that places tall cubes at the given points under MapControl.
     /// </summary>
-    void LoadObjTest(Vector3[] v)
+    void LoadObjTest(Vector3[] points)
     {
-        if (obj==null)
+        if (testCubes==null)
         {
-            obj = new Transform[v.Length];
-            for (int i=0;i< obj.Length;i++)
+            testCubes = new Transform[points.Length];
+            for (int i=0;i< testCubes.Length;i++)
             {
-                obj[i] = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
-                obj[i].parent = SingletonMono<MapControl>.Instance.transform;
-                obj[i].localScale = new Vector3(1, 25, 1);
+                testCubes[i] = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
+                testCubes[i].parent = SingletonMono<MapControl>.Instance.transform;
+                testCubes[i].localScale = new Vector3(1, 25, 1);
             }
         }
-        for (int i=0;i< v.Length;i++)
+        for (int i=0;i< points.Length;i++)
         {
-            obj[i].position = v[i];
+            testCubes[i].position = points[i];
         }
     }
 }

@@ -106,11 +106,11 @@ public class GuidePlayerControl : MonoBehaviour
         {            
             // Direction is compared on the flattened plane, and Euler keeps only yaw, so the
             // character never pitches toward path points at other heights.
-            Quaternion quaternion = Quaternion.LookRotation(GameTool.GetPosition(ListAStarPath[moveIndex]) - GameTool.GetPosition(transform.position));
+            Quaternion targetRotation = Quaternion.LookRotation(GameTool.GetPosition(ListAStarPath[moveIndex]) - GameTool.GetPosition(transform.position));
 
-            quaternion = Quaternion.Euler(0, quaternion.eulerAngles.y, 0);
+            targetRotation = Quaternion.Euler(0, targetRotation.eulerAngles.y, 0);
 
-            transform.rotation = Quaternion.Lerp(transform.rotation, quaternion, Time.deltaTime * rotationSpeed);
+            transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * rotationSpeed);
 
             transform.position = Vector3.MoveTowards(transform.position, ListAStarPath[moveIndex], Time.deltaTime * SingleBase<PlayerInfo>.getInstance.MoveSpeed);
         }

@@ -85,18 +85,18 @@ public class LevelItem : MonoBase
         rewardGold += goldCount;
 
         RectTransform rt = SingleBase<UIManager>.getInstance.GetView<MainUI>().rt;
-        Transform transform = null;
+        Transform enemyTransform = null;
         if(SingletonMono<GameManager>.Instance.GuideIndex == 0)
         {
-            transform = GuideEnemyArray[0];
+            enemyTransform = GuideEnemyArray[0];
             sectorDetect[0].gameObject.SetActive(false);
         }
         else if (SingletonMono<GameManager>.Instance.GuideIndex == 2)
         {
-            transform = GuideEnemyArray[1];
+            enemyTransform = GuideEnemyArray[1];
             sectorDetect[1].gameObject.SetActive(false);
         }
-        Vector3 enemyScreenPoint = GameTool.WorldToUI(transform.position,rt);
+        Vector3 enemyScreenPoint = GameTool.WorldToUI(enemyTransform.position,rt);
         Vector3 playerScreenPoint = GameTool.WorldToUI(SingletonMono<PlayerControl>.Instance.transform.position,rt);
         SingleBase<UIManager>.getInstance.GetView<MainUI>().ShowGoldAnimation(goldCount, enemyScreenPoint, playerScreenPoint);
         SingleBase<SoundManager>.getInstance.PlaySound(SoundName.KillEnemy);

@@ -103,8 +103,7 @@ public class LineTest : MonoBehaviour
 				arrayPoint.Add(end);
 				for (int j = 0; j <= SmoothNum; j++)
 				{
-					Vector3[] v = GetLerpPoint(arrayPoint.ToArray(), j, maxnumber);
-					listNew.Add(v[0]);
+					listNew.Add(GetLerpPoint(arrayPoint.ToArray(), j, maxnumber)[0]);
 				}
 			}
 			else

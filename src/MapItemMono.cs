@@ -98,10 +98,10 @@ public class MapItemMono : MonoBehaviour
                 this.objName = objName;
 
                 materialName = spriteName+ ".mat";
-                int i = spriteName.IndexOf("_");
-                if (i>-1)
+                int underscoreIndex = spriteName.IndexOf("_");
+                if (underscoreIndex>-1)
                 {
-                    spriteParent = spriteName.Substring(0, i);
+                    spriteParent = spriteName.Substring(0, underscoreIndex);
                 }
             }
         }

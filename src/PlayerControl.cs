@@ -296,9 +296,9 @@ public class PlayerControl : SingletonMono<PlayerControl>
         if (ListAStarPath.Count >= 2)
         {
             // Face only around the vertical axis, easing toward the next point.
-            Quaternion fromRotation = Quaternion.LookRotation(ListAStarPath[moveIndex].GetPosition() - transform.position.GetPosition());
-            fromRotation = Quaternion.Euler(0, fromRotation.eulerAngles.y, 0);
-            transform.rotation = Quaternion.Lerp(transform.rotation, fromRotation, Time.deltaTime * rotationSpeed);
+            Quaternion targetRotation = Quaternion.LookRotation(ListAStarPath[moveIndex].GetPosition() - transform.position.GetPosition());
+            targetRotation = Quaternion.Euler(0, targetRotation.eulerAngles.y, 0);
+            transform.rotation = Quaternion.Lerp(transform.rotation, targetRotation, Time.deltaTime * rotationSpeed);
             transform.position = Vector3.MoveTowards(transform.position, ListAStarPath[moveIndex], Time.deltaTime * PlayerInfo.getInstance.MoveSpeed);
 
         }
@@ -399,12 +399,12 @@ public class PlayerControl : SingletonMono<PlayerControl>
             }
             if (enemy.EnemyData.EnemyType == EnemyType.Shield)
             {
-                var dic = enemy.GetPosition - GetPosition;
-                dic.y = 0;
+                var toEnemy = enemy.GetPosition - GetPosition;
+                toEnemy.y = 0;
                 var normal = enemy.transform.forward;
                 // Shield enemies block when the hero is on their front side: the direction to the
                 // enemy opposes its facing, so the dot product is negative.
-                if (Vector3.Dot(dic, normal) < 0)
+                if (Vector3.Dot(toEnemy, normal) < 0)
                 {
                     // A blocked strike stops the hero and knocks it back; with no cooldown set,
                     // this can repeat each frame while in range.
@@ -460,19 +460,19 @@ public class PlayerControl : SingletonMono<PlayerControl>
         {
             backtweener.Kill();
         }
-        var dic = (GetPosition - enemy.GetPosition).normalized;
+        var backDir = (GetPosition - enemy.GetPosition).normalized;
         var dis = hitBackDis;
         // Knock-back is shortened so the hero's radius stops short of a wall; e.g. wall at 1.2
         // with radius 0.5 gives 0.7.
-        if (Physics.Raycast(new Ray(transform.position, dic), out var hit, PlayerDis + hitBackDis))
+        if (Physics.Raycast(new Ray(transform.position, backDir), out var hit, PlayerDis + hitBackDis))
         {
             if (hit.collider.CompareTag("Obs"))
             {
                 dis = hit.distance - PlayerDis;
             }
         }
-        var movepoint = transform.position + dic * dis;
-        backtweener = transform.DOMove(movepoint, hitBackDuration).OnComplete(() =>
+        var backPoint = transform.position + backDir * dis;
+        backtweener = transform.DOMove(backPoint, hitBackDuration).OnComplete(() =>
         {
             backtweener = null;
             isBackMove = false;
@@ -489,9 +489,8 @@ public class PlayerControl : SingletonMono<PlayerControl>
         else
         {
             // Tint blends from the end colour at 0 HP to the begin colour at full HP.
-            var a = (float)PlayerInfo.getInstance.HP / (float)PlayerInfo.getInstance.MaxHp;
-            Color color = Color.Lerp(tweenColorEnd, tweenColorBegin, a);
-            picActorBody.color = color;
+            var hpRatio = (float)PlayerInfo.getInstance.HP / PlayerInfo.getInstance.MaxHp;
+            picActorBody.color = Color.Lerp(tweenColorEnd, tweenColorBegin, hpRatio);
         }
 
     }
