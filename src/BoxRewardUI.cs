@@ -204,20 +204,20 @@ public class BoxRewardUI : UIBase
     private void Refresh()
     {
         RefreshKey();
-        bool isKey = keyNum > 0;
-        groupKeyItem.SetActive(isKey);
-        btnVideo.gameObject.SetActive(!isKey && SDKManager.IsEnabledAd(ADTrigger.keyOpen));
-        btnClose.gameObject.SetActive(!isKey);
-        btnNoThanks.gameObject.SetActive(!isKey);
+        bool hasKey = keyNum > 0;
+        groupKeyItem.SetActive(hasKey);
+        btnVideo.gameObject.SetActive(!hasKey && SDKManager.IsEnabledAd(ADTrigger.keyOpen));
+        btnClose.gameObject.SetActive(!hasKey);
+        btnNoThanks.gameObject.SetActive(!hasKey);
 
-        if (!isKey)
+        if (!hasKey)
         {
             // Two video refills are allowed per visit. After the second one, only the close button
             // is offered.
-            bool isVideo = videoNum < 2;
-            btnVideo.gameObject.SetActive(isVideo && SDKManager.IsEnabledAd(ADTrigger.keyOpen));
-            btnNoThanks.gameObject.SetActive(isVideo);
-            btnClose.gameObject.SetActive(!isVideo);
+            bool hasVideoLeft = videoNum < 2;
+            btnVideo.gameObject.SetActive(hasVideoLeft && SDKManager.IsEnabledAd(ADTrigger.keyOpen));
+            btnNoThanks.gameObject.SetActive(hasVideoLeft);
+            btnClose.gameObject.SetActive(!hasVideoLeft);
         }
     }
 

@@ -93,12 +93,10 @@ public class LoadSceneUI : UIBase
         }
     }
 
-    void RefreshProgress(float p)
+    void RefreshProgress(float progress)
     {
-        float vByTime = p;
-
-        picSlider.fillAmount = vByTime;
-        lblSlider.text = string.Format("{0}({1}%)", GameTool.ToLangeuage(1046), (int)(vByTime * 100));
+        picSlider.fillAmount = progress;
+        lblSlider.text = string.Format("{0}({1}%)", GameTool.ToLangeuage(1046), (int)(progress * 100));
     }
 
     /// <summary>

@@ -25,10 +25,10 @@ public class PopupBoxTipUI : PopupBoxUIBase
         lblText.text = text;
 
         StopAllCoroutines();
-        StartCoroutine(Close());
+        StartCoroutine(YieldClose());
     }
 
-    IEnumerator Close()
+    IEnumerator YieldClose()
     {
         yield return new WaitForSeconds(2);
         UIManager.getInstance.Close<PopupBoxTipUI>();

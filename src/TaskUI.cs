@@ -46,16 +46,16 @@ public class TaskUI : UIBase
         {
             listTaskItem[i].gameObject.SetActive(false);
         }
-        int k = 0;
-        // Item views are pooled by a running count k, not by the dictionary index, because skipped
-        // tasks must leave no gap in the list.
+        int shownCount = 0;
+        // Item views are pooled by a running count shownCount, not by the dictionary index, because
+        // skipped tasks must leave no gap in the list.
         foreach (var item in PlayerInfo.getInstance.DicTaskID)
         {
             // Video-count tasks are shown only while the Task ad trigger is available, since they
             // cannot be progressed without ads.
             if(SDKManager.IsEnabledAd(ADTrigger.Task)|| PlayerInfo.TaskDataModule.GetData(item.Key).Type!=TaskType.VideoNum)
             {
-                if (k >= listTaskItem.Count)
+                if (shownCount >= listTaskItem.Count)
                 {
                     TaskItem taskItem = GameObject.Instantiate<TaskItem>(ResourcesManager.Load<TaskItem>("TaskItem", "Prefab/UI/Item/"));
                     taskItem.transform.SetParent(content);
@@ -65,10 +65,10 @@ public class TaskUI : UIBase
                 }
                 else
                 {
-                    listTaskItem[k].gameObject.SetActive(true);
-                    listTaskItem[k].RefreshItem(PlayerInfo.TaskDataModule.GetData(item.Key));
+                    listTaskItem[shownCount].gameObject.SetActive(true);
+                    listTaskItem[shownCount].RefreshItem(PlayerInfo.TaskDataModule.GetData(item.Key));
                 }
-                k++;
+                shownCount++;
             }
 
         }

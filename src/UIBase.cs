@@ -154,10 +154,10 @@ public class UIBase : MonoBase
     /// </summary>
     protected Tween.TweenBase GetTweenByGroup(int group)
     {
-        var tweenBase = transform.GetComponentsInChildren<Tween.TweenBase>();
-        for (int i = 0; i < tweenBase.Length; i++)
+        var tweens = transform.GetComponentsInChildren<Tween.TweenBase>();
+        for (int i = 0; i < tweens.Length; i++)
         {
-            var tween = tweenBase[i];
+            var tween = tweens[i];
             if (tween.TriggerGroup == group)
                 return tween;
         }

@@ -52,12 +52,12 @@ public class UIManager : SingleBase<UIManager>
                 view.Canvas.sortingOrder = 9999;
             else
             {
-                UIBase bView;
-                int order = GetMaxOrder(out bView);
+                UIBase topView;
+                int order = GetMaxOrder(out topView);
                 // A different view type is placed 50 above the highest active view; the same type
                 // keeps that order. Example: highest 100 gives 150. Orders grow while views keep
                 // opening on top.
-                if (bView == null || bView.GetType() != view.GetType())
+                if (topView == null || topView.GetType() != view.GetType())
                     view.Canvas.sortingOrder = order + 50;
                 else
                     view.Canvas.sortingOrder = order;
