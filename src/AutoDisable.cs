@@ -9,10 +9,10 @@ public class AutoDisable : MonoBehaviour
     public float time;
 
     bool isActive;
-    float duration;
+    float elapsed;
     private void OnEnable()
     {
-        duration = 0;
+        elapsed = 0;
         isActive = true;
     }
     private void OnDisable()
@@ -25,13 +25,13 @@ public class AutoDisable : MonoBehaviour
         {
             // The check comes before the add, so the object is hidden one frame after the limit is
             // passed.
-            if (duration>= time)
+            if (elapsed>= time)
             {
                 gameObject.SetActive(false);
             }
             else
             {
-                duration+=Time.deltaTime;
+                elapsed+=Time.deltaTime;
             }
         }
     }

@@ -16,12 +16,12 @@ public class BackGroundAnchor : MonoBehaviour
         var canvas = transform.GetComponentInParent<Canvas>();
         if (rect != null)
         {
-            var r1 = canvas.GetComponent<RectTransform>();
-            var v = rect.sizeDelta;
-            var ratio = v.x / v.y;
-            v.x = r1.sizeDelta.y * ratio;
-            v.y = r1.sizeDelta.y;
-            rect.sizeDelta = v;
+            var canvasRect = canvas.GetComponent<RectTransform>();
+            var size = rect.sizeDelta;
+            var ratio = size.x / size.y;
+            size.x = canvasRect.sizeDelta.y * ratio;
+            size.y = canvasRect.sizeDelta.y;
+            rect.sizeDelta = size;
         }
     }
 }

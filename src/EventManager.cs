@@ -12,23 +12,23 @@ public static  class EventManager
     /// 事件 键值对
     /// </summary>
     private static Dictionary<string, GameEvent> mEventDic = new Dictionary<string, GameEvent>();
-    public static void Add(string key, GameEvent ac)
+    public static void Add(string key, GameEvent handler)
     {
         if (mEventDic.ContainsKey(key))
         {
             // Adding the same handler twice makes it run twice.
-            mEventDic[key] += ac;
+            mEventDic[key] += handler;
         }
         else
         {
-            mEventDic[key] = ac;
+            mEventDic[key] = handler;
         }
     }
-    public static void Remove(string key, GameEvent ac)
+    public static void Remove(string key, GameEvent handler)
     {
         if (mEventDic.ContainsKey(key))
         {
-            mEventDic[key] -= ac;
+            mEventDic[key] -= handler;
             // Drops the key once its last handler is gone.
             if (mEventDic[key] == null)
             {

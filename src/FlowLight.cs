@@ -11,20 +11,20 @@ public class FlowLight : MonoBase
 
     float startX;
     float endX;
-    RectTransform t;
-    RectTransform P;
+    RectTransform rect;
+    RectTransform parentRect;
     bool isMove;
     float nowTime;
     float nowDelayTime;
     protected override void Start()
     {
-        t = GetComponent<RectTransform>();
-        P = transform.parent.GetComponent<RectTransform>();
+        rect = GetComponent<RectTransform>();
+        parentRect = transform.parent.GetComponent<RectTransform>();
         // The sweep runs from fully left of the parent to fully right of it, going one half-width
         // of both beyond each edge.
-        startX = t.anchoredPosition.x - (t.sizeDelta.x * 0.5f)- (P.sizeDelta.x * 0.5f); 
-        endX = t.anchoredPosition.x + (t.sizeDelta.x * 0.5f) + (P.sizeDelta.x * 0.5f);
-        t.anchoredPosition = new Vector2(startX, t.anchoredPosition.y);
+        startX = rect.anchoredPosition.x - (rect.sizeDelta.x * 0.5f)- (parentRect.sizeDelta.x * 0.5f); 
+        endX = rect.anchoredPosition.x + (rect.sizeDelta.x * 0.5f) + (parentRect.sizeDelta.x * 0.5f);
+        rect.anchoredPosition = new Vector2(startX, rect.anchoredPosition.y);
         isMove = true;
     }
     protected override void Update()
@@ -35,7 +35,7 @@ public class FlowLight : MonoBase
             // finishes.
             nowTime += speed * Time.deltaTime;
             float x = Mathf.Lerp(startX, endX, nowTime);
-            t.anchoredPosition = new Vector2(x, t.anchoredPosition.y);
+            rect.anchoredPosition = new Vector2(x, rect.anchoredPosition.y);
             if (x >= endX)
             {
                 isMove = false;

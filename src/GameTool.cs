@@ -141,12 +141,12 @@ public static class GameTool
         // "1000". Negative values are never scaled.
         if (count > 0)
         {
-            var j = System.Math.Floor(newGold);
-            if (j.ToString().Length >= 3)
-                str = string.Format("{0}{1}", j.ToString(), dicUnitAbbreviate[count]);
+            var wholePart = System.Math.Floor(newGold);
+            if (wholePart.ToString().Length >= 3)
+                str = string.Format("{0}{1}", wholePart.ToString(), dicUnitAbbreviate[count]);
             else
             {
-                switch (j.ToString().Length)
+                switch (wholePart.ToString().Length)
                 {
                     case 1:
                         str = string.Format("{0}{1}", newGold.ToString("0.00"), dicUnitAbbreviate[count]);
@@ -207,8 +207,8 @@ public static class GameTool
         {
             // Once a download has succeeded, advancing the downloaded time by game time keeps the
             // result independent of the device clock.
-            DateTime temp = ServerTime.AddSeconds(GameApp.GameTime - GameTimerScend);
-            time = (temp.Ticks - 621355968000000000L) / 10000000;
+            DateTime serverNow = ServerTime.AddSeconds(GameApp.GameTime - GameTimerScend);
+            time = (serverNow.Ticks - 621355968000000000L) / 10000000;
         }
         else
         {
@@ -361,11 +361,11 @@ public static class GameTool
         byte br = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
         byte bg = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
         byte bb = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
-        byte cc = byte.Parse(hex.Substring(6, 2), NumberStyles.HexNumber);
+        byte ba = byte.Parse(hex.Substring(6, 2), NumberStyles.HexNumber);
         float r = br / 255f;
         float g = (float)(bg) / 255;
         float b = (float)(bb) / 255;
-        float a = (float)(cc) / 255;
+        float a = (float)(ba) / 255;
         return new Color(r, g, b, a);
     }
     public static void SetCallBack(this NavMeshAgent nav, Transform trans, Action callBack)
@@ -405,13 +405,13 @@ public static class GameTool
     {
         Vector3[] positions = new Vector3[4];
         //参数1 垂直可视角度
-        float adjacent = cam.fieldOfView * 0.5f * Mathf.Deg2Rad;
-        float adjacent2 =  cam.aspect;
+        float halfFov = cam.fieldOfView * 0.5f * Mathf.Deg2Rad;
+        float aspect =  cam.aspect;
 
         // Half extents: a 60° field of view at distance 10 gives a half height of 10·tan 30° ≈
         // 5.77; with aspect 16/9 the half width is ≈ 10.26.
-        float height = distance * Mathf.Tan(adjacent);
-        float width = height * adjacent2;
+        float height = distance * Mathf.Tan(halfFov);
+        float width = height * aspect;
 
 
         Transform camera = cameraTrans;
@@ -487,9 +487,8 @@ public static class GameTool
     }
     public static Vector3 StringToVector3(this string from)
     {
-        string[] v3 = from.Split(',');
-        var pos = new Vector3(float.Parse(v3[0]), float.Parse(v3[1]), float.Parse(v3[2]));
-        return pos;
+        string[] parts = from.Split(',');
+        return new Vector3(float.Parse(parts[0]), float.Parse(parts[1]), float.Parse(parts[2]));
     }
     public static Vector3 GetPosition(this Vector3 v)
     {

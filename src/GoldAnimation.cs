@@ -26,7 +26,7 @@ public class GoldAnimation : MonoBase
 
     bool isMove;
     Vector3 _homePos = Vector3.zero;
-    Vector3 _tempPos = Vector3.zero;
+    Vector3 _jumpPos = Vector3.zero;
     Vector3 XDirection;
 
     float _a;
@@ -102,13 +102,13 @@ public class GoldAnimation : MonoBase
                 _curTime += Time.deltaTime;
 
                 xMoveTime += Time.deltaTime;
-                _tempPos = _homePos +
+                _jumpPos = _homePos +
                       (_a * Mathf.Pow(_curTime, 2) + _b * _curTime) * Vector3.up;
                 // xMoveTime is not reset between bounces, so the sideways drift carries on through
                 // all of them.
-                _tempPos += xMoveTime * MoveX * XDirection;
+                _jumpPos += xMoveTime * MoveX * XDirection;
 
-                transform.localPosition = _tempPos;
+                transform.localPosition = _jumpPos;
             }
             else if (count_ > 0)
             {

@@ -4,7 +4,7 @@ using System;
 
 /// <summary>
 /// Bridge to the Android host activity for ads and analytics. The GameObject name must match
-/// CALLBACK_OBJ, because the host sends ad results back to it by name through UnitySendMessage.
+/// CALLBACK_OBJ, because the activity sends ad results back to it by name through UnitySendMessage.
 /// </summary>
 public class LorbetraSdkUtil : MonoBehaviour
 {
@@ -30,14 +30,14 @@ public class LorbetraSdkUtil : MonoBehaviour
         instance = null;
     }
     /// <summary>
-    /// The host reports "position|result"; a missing result counts as "0", which is treated as
+    /// The activity reports "position|result"; a missing result counts as "0", which is treated as
     /// success, and any other value as failure.
     /// </summary>
     public void OnAdCallback(string positionAdResult)
     {
-        string[] s = positionAdResult.Split('|');
-        string position = s[0];
-        string result = s.Length > 1 ? s[1] : "0";
+        string[] parts = positionAdResult.Split('|');
+        string position = parts[0];
+        string result = parts.Length > 1 ? parts[1] : "0";
         if (callbackMap.ContainsKey(position) && callbackMap[position] != null)
         {
             callbackMap[position](result == "0");
@@ -110,12 +110,12 @@ public class LorbetraSdkUtil : MonoBehaviour
             using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 using AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity");
-                // The host supplies the map object, and each entry is copied into it with put
+                // The activity supplies the map object, and each entry is copied into it with put
                 // before the event is sent.
                 using AndroidJavaObject mapobject = jo.Call<AndroidJavaObject>("unityLogEventMap");
-                foreach (var k in dic)
+                foreach (var pair in dic)
                 {
-                    mapobject.Call("put", k.Key, k.Value);
+                    mapobject.Call("put", pair.Key, pair.Value);
                 }
                 jo.Call("unityLogEvent", key, mapobject);
             }

@@ -22,7 +22,7 @@ public class SequenceFrame : MonoBehaviour
 
     private bool isPlayEnd = true;
 
-    private float playInterval;
+    private float intervalTimer;
 
     private void Awake()
     {
@@ -42,7 +42,7 @@ public class SequenceFrame : MonoBehaviour
     {
         //和默认图片一致
         frameIndex = 0;
-        playInterval = PlayInterval;
+        intervalTimer = PlayInterval;
         animRenderer.sprite = SpriteArray[frameIndex];
     }
 
@@ -54,11 +54,11 @@ public class SequenceFrame : MonoBehaviour
             Debug.LogError("缺少序列帧动画载体！");
         }
 
-        // OnEnable fills playInterval, so the first loop starts at once. Each later loop waits
+        // OnEnable fills intervalTimer, so the first loop starts at once. Each later loop waits
         // PlayInterval seconds after the last frame.
-        if (isPlayEnd && playInterval < PlayInterval)
+        if (isPlayEnd && intervalTimer < PlayInterval)
         {
-            playInterval += Time.deltaTime;
+            intervalTimer += Time.deltaTime;
         }
         else
         {
@@ -76,7 +76,7 @@ public class SequenceFrame : MonoBehaviour
                 isPlayEnd = frameIndex == 0;
                 if (isPlayEnd)
                 {
-                    playInterval = 0;
+                    intervalTimer = 0;
                 }
             }
         }

@@ -38,9 +38,9 @@ public class SpritePackerTools : MonoBehaviour
         }
     }
 
-    public void SetAsset(Sprite assets)
+    public void SetAsset(Sprite sprite)
     {
-        string name = assets.name;
+        string name = sprite.name;
         // Matching is by name only, so a different asset with the same name is still rejected.
         SpriteAsset spriteAsset = ListSprite.Find(x => x.name == name);
         if (spriteAsset != null)
@@ -49,7 +49,7 @@ public class SpritePackerTools : MonoBehaviour
             return;
         }
 
-        spriteAsset = new SpriteAsset(name, assets);
+        spriteAsset = new SpriteAsset(name, sprite);
         ListSprite.Add(spriteAsset);
     }
 
@@ -57,9 +57,9 @@ public class SpritePackerTools : MonoBehaviour
     /// The material registry follows the same rule, but its names are kept apart from the sprite
     /// names.
     /// </summary>
-    public void SetAsset(Material assets)
+    public void SetAsset(Material material)
     {
-        string name = assets.name;
+        string name = material.name;
         MaterialAsset materialAsset = ListMaterial.Find(x => x.name == name);
         if (materialAsset != null)
         {
@@ -67,7 +67,7 @@ public class SpritePackerTools : MonoBehaviour
             return;
         }
 
-        materialAsset = new MaterialAsset(name, assets);
+        materialAsset = new MaterialAsset(name, material);
         ListMaterial.Add(materialAsset);
     }
 }
