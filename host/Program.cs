@@ -155,6 +155,6 @@ public static class Program
         GameManager game = SingletonMono<GameManager>.Instance;
         PlayerInfo player = SingleBase<PlayerInfo>.getInstance;
         Console.WriteLine("status: state " + (game != null ? game.GameState.ToString() : "-") + ", level " + player.CurrLevel
-            + ", gold " + player.GetItemType(ItemType.Gold) + ", HP " + player.HP + ", hero at " + SingletonMono<PlayerControl>.Instance.transform.position);
+            + ", gold " + player.GetItemCount(ItemType.Gold) + ", HP " + player.HP + ", hero at " + SingletonMono<PlayerControl>.Instance.transform.position);
     }
 }

@@ -124,7 +124,7 @@ public class GameManager : SingletonMono<GameManager>
     {
         // levelItem was captured before the delay so the screen shows the level that just ended.
         yield return new WaitForSeconds(1);
-        if (SingleBase<PlayerInfo>.getInstance.GetItemType(ItemType.Key) >= 3)
+        if (SingleBase<PlayerInfo>.getInstance.GetItemCount(ItemType.Key) >= 3)
         {
             System.Action action = delegate
             {

@@ -303,7 +303,7 @@ public class MainUI : UIBase
 
         for (int i = 0; i < picKeyItem.Length; i++)
         {
-            picKeyItem[i].gameObject.SetActive(i < SingleBase<PlayerInfo>.getInstance.GetItemType(ItemType.Key));
+            picKeyItem[i].gameObject.SetActive(i < SingleBase<PlayerInfo>.getInstance.GetItemCount(ItemType.Key));
         }
     }
 
@@ -407,12 +407,12 @@ public class MainUI : UIBase
         switch (type)
         {
             case ItemType.Gold:
-                lblGoldValue.text = GameTool.GoldToString(SingleBase<PlayerInfo>.getInstance.GetItemType(ItemType.Gold));
+                lblGoldValue.text = GameTool.GoldToString(SingleBase<PlayerInfo>.getInstance.GetItemCount(ItemType.Gold));
                 break;
             case ItemType.Key:
                 for (int i = 0; i < picKeyItem.Length; i++)
                 {
-                    picKeyItem[i].gameObject.SetActive(i < SingleBase<PlayerInfo>.getInstance.GetItemType(ItemType.Key));
+                    picKeyItem[i].gameObject.SetActive(i < SingleBase<PlayerInfo>.getInstance.GetItemCount(ItemType.Key));
                 }
                 break;
         }
@@ -435,9 +435,9 @@ public class MainUI : UIBase
     private void CheckTaskComplete()
     {
         bool isComplete = false;
-        foreach (var dic in SingleBase<PlayerInfo>.getInstance.DicTaskID)
+        foreach (var pair in SingleBase<PlayerInfo>.getInstance.DicTaskID)
         {
-            TaskDataItem item = PlayerInfo.TaskDataModule.GetData(dic.Key);
+            TaskDataItem item = PlayerInfo.TaskDataModule.GetData(pair.Key);
             if (item.TaskState == TaskState.Complete)
             {
                 isComplete = true;

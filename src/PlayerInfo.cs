@@ -119,11 +119,11 @@ public class PlayerInfo : SingleBase<PlayerInfo>
         SetHp(MaxHp);
         PlayerControl.Instance.OnRestart();
     }
-    public double GetItemType(ItemType type, double defValue = 0)
+    public double GetItemCount(ItemType type, double defValue = 0)
     {
         return PlayerPrefsTools.GetData("Item_" + type.ToString(), defValue);
     }
-    private void SetItemType(ItemType type, double value)
+    private void SetItemCount(ItemType type, double value)
     {
         PlayerPrefsTools.SetData("Item_" + type.ToString(), value);
     }
@@ -131,13 +131,13 @@ public class PlayerInfo : SingleBase<PlayerInfo>
     {
         if (isReset)
         {
-            SetItemType(type, value);
+            SetItemCount(type, value);
         }
         else
         {
             // Item counts are added; isReset overwrites instead.
-            var itemValue = GetItemType(type, 0);
-            SetItemType(type, itemValue + value);
+            var itemValue = GetItemCount(type, 0);
+            SetItemCount(type, itemValue + value);
         }
         EventManager.Call("ITEM_NUM_CHANGE", type);
     }
@@ -249,11 +249,11 @@ public class PlayerInfo : SingleBase<PlayerInfo>
         else
         {
             var taskIDarray = currTaskArray.Split(';');
-            foreach (var id in taskIDarray)
+            foreach (var entry in taskIDarray)
             {
-                if (!string.IsNullOrEmpty(id))
+                if (!string.IsNullOrEmpty(entry))
                 {
-                    var taskSplit = id.Split(',');
+                    var taskSplit = entry.Split(',');
                     int taskId = int.Parse(taskSplit[0]);
                     int progress = int.Parse(taskSplit[1]);
                     dicTaskID[taskId] = progress;
@@ -271,9 +271,9 @@ public class PlayerInfo : SingleBase<PlayerInfo>
             var taskData = TaskDataModule.GetData(task.Key);
             if (type == taskData.Type && taskData.TaskState == TaskState.InProgress)
             {
-                var p = progress + task.Value;
-                dicTaskCopy[task.Key] = p;
-                if (p >= taskData.DataTemp.Total)
+                var newProgress = progress + task.Value;
+                dicTaskCopy[task.Key] = newProgress;
+                if (newProgress >= taskData.DataTemp.Total)
                 {
                     TaskDataModule.SetComplete(taskData.DataTemp.ID);
                 }
@@ -323,9 +323,9 @@ public class PlayerInfo : SingleBase<PlayerInfo>
     private void SaveTaskData()
     {
         var currTaskIDArray = string.Empty;
-        foreach (var id in dicTaskID)
+        foreach (var task in dicTaskID)
         {
-            currTaskIDArray += id.Key + "," + id.Value + ";";
+            currTaskIDArray += task.Key + "," + task.Value + ";";
         }
         PlayerPrefsTools.SetData("CurrTaskIDArray", currTaskIDArray);
     }

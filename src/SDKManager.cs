@@ -17,7 +17,7 @@ public static class SDKManager
         }
         // Interstitial videos need the feature flag and a minimum number of games played; passing
         // true skips both checks.
-        if (GameConfig.IsInsertVideoOpen && PlayerInfo.getInstance.GetItemType(ItemType.GameTotal) >= GameConfig.InsertOpenNum)
+        if (GameConfig.IsInsertVideoOpen && PlayerInfo.getInstance.GetItemCount(ItemType.GameTotal) >= GameConfig.InsertOpenNum)
         {
             ShowVideo(ADTrigger.InsertVideo);
         }
@@ -26,7 +26,7 @@ public static class SDKManager
     {
         LogEvent(GetTriggerName(aDTrigger) + "_Click");
         // The trigger's enum name is used as the ad position key, so renaming an ADTrigger member
-        // changes what the host receives.
+        // changes what the activity receives.
         LorbetraSdkUtil.GetInstance().CreateAd(GetTriggerName(aDTrigger), (result) =>
         {
             if (result)
@@ -35,7 +35,7 @@ public static class SDKManager
                 PlayerInfo.getInstance.SetTaskProgress(TaskType.VideoNum, 1);
                 if (VideoCallBack != null)
                 {
-                    // The reward callback runs only when the host reports success.
+                    // The reward callback runs only when the activity reports success.
                     VideoCallBack?.Invoke();
                 }
             }

@@ -42,13 +42,13 @@ public class SkinUI : UIBase
     /// </summary>
     void OnItemNumChange(object v)
     {
-        var k = (ItemType)v;
-        if(k == ItemType.Gold)
+        var type = (ItemType)v;
+        if(type == ItemType.Gold)
         {
             // This indexes the cost table without a ContainsKey check, so a locked-skin count with
             // no entry throws here.
-            lblCost.text = GameTool.GoldToString(PlayerInfo.getInstance.GetItemType(ItemType.Gold)) +"/"+ GameTool.GoldToString(GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count]);
-            btnRandom.interactable = listNoLock.Count > 0 && PlayerInfo.getInstance.GetItemType(ItemType.Gold) >= GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count];
+            lblCost.text = GameTool.GoldToString(PlayerInfo.getInstance.GetItemCount(ItemType.Gold)) +"/"+ GameTool.GoldToString(GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count]);
+            btnRandom.interactable = listNoLock.Count > 0 && PlayerInfo.getInstance.GetItemCount(ItemType.Gold) >= GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count];
         }
     }
 
@@ -99,8 +99,8 @@ public class SkinUI : UIBase
             // skins are unlocked; a missing key disables the button instead of throwing.
             if (GameConfig.DicRandomSkinCost.ContainsKey(listNoLock.Count))
             {
-                btnRandom.interactable = PlayerInfo.getInstance.GetItemType(ItemType.Gold) >= GameConfig.DicRandomSkinCost[listNoLock.Count];
-                lblCost.text = GameTool.GoldToString(PlayerInfo.getInstance.GetItemType(ItemType.Gold)) + "/" + GameTool.GoldToString(GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count]);
+                btnRandom.interactable = PlayerInfo.getInstance.GetItemCount(ItemType.Gold) >= GameConfig.DicRandomSkinCost[listNoLock.Count];
+                lblCost.text = GameTool.GoldToString(PlayerInfo.getInstance.GetItemCount(ItemType.Gold)) + "/" + GameTool.GoldToString(GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count]);
                 lblCost.gameObject.SetActive(true);
             }
             else
@@ -125,7 +125,7 @@ public class SkinUI : UIBase
     {
         if (listNoLock.Count>0)
         {
-            double nowGold = PlayerInfo.getInstance.GetItemType(ItemType.Gold);
+            double nowGold = PlayerInfo.getInstance.GetItemCount(ItemType.Gold);
             if (nowGold>= GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count])
             {
                 nowGold-= GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count];
@@ -152,8 +152,8 @@ public class SkinUI : UIBase
                 // Re-read after the reward so that the skin just granted drops out of the pool for
                 // the next draw.
                 listNoLock = PlayerInfo.ActorDataModule.GetNoLockDataArray();
-                btnRandom.interactable = listNoLock.Count > 0 && PlayerInfo.getInstance.GetItemType(ItemType.Gold) >= GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count];
-                lblCost.text = GameTool.GoldToString(PlayerInfo.getInstance.GetItemType(ItemType.Gold)) + "/" + GameTool.GoldToString(GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count]);
+                btnRandom.interactable = listNoLock.Count > 0 && PlayerInfo.getInstance.GetItemCount(ItemType.Gold) >= GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count];
+                lblCost.text = GameTool.GoldToString(PlayerInfo.getInstance.GetItemCount(ItemType.Gold)) + "/" + GameTool.GoldToString(GameConfig.DicRandomSkinCost[PlayerInfo.ActorDataModule.GetNoLockDataArray().Count]);
             }
         }
     }

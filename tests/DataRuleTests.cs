@@ -102,13 +102,13 @@ public class DataRuleTests
         Assert.Equal(TaskState.Complete, tasks.GetData(3).TaskState);
 
         player.OnReceivedTaskReward(1);
-        Assert.Equal(0, player.GetItemType(ItemType.Gold));
+        Assert.Equal(0, player.GetItemCount(ItemType.Gold));
         player.OnReceivedTaskReward(3);
-        Assert.Equal(100, player.GetItemType(ItemType.Gold));
+        Assert.Equal(100, player.GetItemCount(ItemType.Gold));
         Assert.Equal(TaskState.Received, tasks.GetData(3).TaskState);
         Assert.Equal(new[] { 1, 2, 4 }, player.DicTaskID.Keys.OrderBy(k => k));
         player.OnReceivedTaskReward(3);
-        Assert.Equal(100, player.GetItemType(ItemType.Gold));
+        Assert.Equal(100, player.GetItemCount(ItemType.Gold));
 
         Game.Start(keepPrefs: true);
         Assert.Equal("1:2 2:0 4:0", string.Join(" ", Game.Player.DicTaskID.OrderBy(t => t.Key).Select(t => t.Key + ":" + t.Value)));
@@ -123,15 +123,15 @@ public class DataRuleTests
         DateTime day = new DateTime(2026, 3, 5);
         signIn.GetData(1).OnCollect(day, false);
         signIn.GetData(2).OnCollect(day.AddDays(1), false);
-        Assert.Equal(100 + 200, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(100 + 200, Game.Player.GetItemCount(ItemType.Gold));
         signIn.GetData(3).OnCollect(day.AddDays(2), false);
         Assert.True(Game.Module<ActorDataModule>().GetData(3).IsLock);
         signIn.GetData(4).OnCollect(day.AddDays(3), false);
         Assert.False(Game.Module<ActorDataModule>().GetData(3).IsLock);
         // A skin already owned pays 1000 gold in its place.
         Game.Player.SendReward(ItemType.Skin, 3, true);
-        Assert.Equal(100 + 200 + 300 + 1000, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(100 + 200 + 300 + 1000, Game.Player.GetItemCount(ItemType.Gold));
         // A skin is not an item count.
-        Assert.Equal(0, Game.Player.GetItemType(ItemType.Skin));
+        Assert.Equal(0, Game.Player.GetItemCount(ItemType.Skin));
     }
 }

@@ -71,13 +71,13 @@ public class JobTests
         UnityEngine.Random.InitState(0);
         Game.Click("btnRandom");
         Assert.Equal(new[] { 3 }, Game.Module<ActorDataModule>().listData.Where(a => a.DataTemp.ID > 1 && !a.IsLock).Select(a => a.DataTemp.ID));
-        Assert.Equal(100, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(100, Game.Player.GetItemCount(ItemType.Gold));
         Assert.Equal("100/1.00K", Game.Texts<SkinUI>()["lblCost"]);
         Assert.False(Interactable(UI.GetView<SkinUI>(), "btnRandom"));
         Assert.Equal("New Skin", Game.Texts<PopupBoxYesUI>()["lblTitle"]);
         double add = double.Parse(Game.Texts<SkinUI>()["lblAddGold"]);
         Game.Click("btnGetGold");
-        Assert.Equal(100 + add, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(100 + add, Game.Player.GetItemCount(ItemType.Gold));
         // Equipping changes the hero's model.
         Game.Click("SkinItem3");
         Assert.Equal(3, Game.Player.CurrActor.DataTemp.ID);
@@ -97,7 +97,7 @@ public class JobTests
         TaskUI view = UI.GetView<TaskUI>();
         Assert.Equal("Complete 3 levels|0/3|100|Complete 2 levels without a hit|0/2|150|Defeat 5 guards|5/5|100|Collect|Tasks", TextsOf(view));
         Game.Click("btnReceive");
-        Assert.Equal(100, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(100, Game.Player.GetItemCount(ItemType.Gold));
         Assert.Equal(3, view.GetComponentsInChildren<TaskItem>().Length);
         Assert.Contains("Unlock 1 skins|0/1|200|", TextsOf(view));
         Assert.DoesNotContain("Collect", TextsOf(view));
@@ -115,7 +115,7 @@ public class JobTests
         Assert.False(Interactable(view, "btnCollect"));
         Game.Click("SignRewardItem (1)");
         Game.Click("btnCollect");
-        Assert.True(Game.WaitUntil(() => Game.Player.GetItemType(ItemType.Gold) == 100));
+        Assert.True(Game.WaitUntil(() => Game.Player.GetItemCount(ItemType.Gold) == 100));
         Assert.Equal("You got 100 gold", Game.Texts<PopupBoxYesUI>()["lblInfo"]);
         Assert.False(Interactable(view, "btnCollect"));
         Assert.StartsWith("Day 1|100|Received|Day 2|200|Day 3", TextsOf(view));
@@ -125,7 +125,7 @@ public class JobTests
         Assert.True(Game.WaitUntil(() => Game.IsOpen<SignInUI>()));
         Game.Click("SignRewardItem (2)");
         Game.Click("btnVideoCollect");
-        Assert.True(Game.WaitUntil(() => Game.Player.GetItemType(ItemType.Gold) == 500));
+        Assert.True(Game.WaitUntil(() => Game.Player.GetItemCount(ItemType.Gold) == 500));
 
         // Without server time the same day shows the tip and pays nothing.
         Game.Start(keepPrefs: true, level: 2, timeStatus: 500);
@@ -137,7 +137,7 @@ public class JobTests
         Game.Click("btnCollect");
         Assert.True(Game.WaitUntil(() => Game.IsOpen<PopupBoxTipUI>()));
         Assert.Equal("Already signed in today", Game.Texts<PopupBoxTipUI>()["lblText"]);
-        Assert.Equal(500, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(500, Game.Player.GetItemCount(ItemType.Gold));
     }
 
     [Fact]
@@ -221,7 +221,7 @@ public class JobTests
             double gold = double.Parse(Game.Texts<SkinUI>()["lblAddGold"]);
             // The activity answers at the start of the next frame.
             Game.Click("btnGetGold");
-            Assert.Equal((gold, 1), (Game.Player.GetItemType(ItemType.Gold), Game.Player.DicTaskID[5]));
+            Assert.Equal((gold, 1), (Game.Player.GetItemCount(ItemType.Gold), Game.Player.DicTaskID[5]));
             SDKManager.LogEvent("level", new LogEventParams("id", "2"), new LogEventParams("hit"));
             UMengSdk.GetInstance.UMLogEvent("start", "1");
         }
@@ -272,11 +272,11 @@ public class JobTests
         Assert.Equal(GameState.Ready, SingletonMono<GameManager>.Instance.GameState);
         Assert.Equal("600|X3", Game.Texts<OffLineUI>()["lblOffLineValue"] + "|" + Game.Texts<OffLineUI>()["lblMultiple"]);
         Game.Click("btnCollect");
-        Assert.Equal((false, 600d), (Game.IsOpen<OffLineUI>(), Game.Player.GetItemType(ItemType.Gold)));
+        Assert.Equal((false, 600d), (Game.IsOpen<OffLineUI>(), Game.Player.GetItemCount(ItemType.Gold)));
         PlayerPrefsTools.SetData("OffLineTime", GameTool.GetTime() - 3600);
         Game.Start(keepPrefs: true, timeStatus: 500);
         Game.Click("btnVideo");
-        Assert.Equal(600 + 600 * 3, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(600 + 600 * 3, Game.Player.GetItemCount(ItemType.Gold));
         PlayerPrefsTools.SetData("OffLineTime", GameTool.GetTime() - 59);
         Game.Start(keepPrefs: true, timeStatus: 500);
         Assert.False(Game.IsOpen<OffLineUI>());

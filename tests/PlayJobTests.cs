@@ -144,7 +144,7 @@ public class PlayJobTests
         var texts = Game.Texts<GameResultUI>();
         Assert.Equal(("Level 2", "+20"), (texts["lblLevel"], texts["lblGold"]));
         Game.Click("btnCollect");
-        Assert.Equal((20.0, GameState.Ready, 3), (Game.Player.GetItemType(ItemType.Gold), State, Level.DataTemp.DataTemp.ID));
+        Assert.Equal((20.0, GameState.Ready, 3), (Game.Player.GetItemCount(ItemType.Gold), State, Level.DataTemp.DataTemp.ID));
         Assert.Equal("Level 3", Game.Texts<MainUI>()["lblLevel"]);
         Assert.Equal((1, 0), (Game.Player.DicTaskID[1], Game.Player.DicTaskID[2] - 1));
     }
@@ -155,7 +155,7 @@ public class PlayJobTests
         Play(keys: 2);
         Transform key = Keys().Single().transform;
         TapWorld(key.position);
-        Assert.True(Game.StepUntil(() => Game.Player.GetItemType(ItemType.Key) == 3));
+        Assert.True(Game.StepUntil(() => Game.Player.GetItemCount(ItemType.Key) == 3));
         Assert.False(key.gameObject.activeInHierarchy);
         Assert.True(Game.IsActive(UIManagerView(), "Key3"));
         KillAll();
@@ -166,17 +166,17 @@ public class PlayJobTests
             Game.Click("picBg");
         }
         Game.Click("lblNoThanks");
-        double gold = Game.Player.GetItemType(ItemType.Gold);
+        double gold = Game.Player.GetItemCount(ItemType.Gold);
         Assert.True(gold > 0);
         // The box screen pays and hands over to the result screen; its video multiplies the level's gold.
         Assert.True(Game.IsOpen<GameResultUI>());
-        Assert.Equal(0, Game.Player.GetItemType(ItemType.Key));
+        Assert.Equal(0, Game.Player.GetItemCount(ItemType.Key));
         // The next box screen draws from the next row of the box table.
         Assert.Equal(1, Game.Module<BoxRewardDataModule>().BoxRewardIndex);
         string picture = SingleBase<UIManager>.getInstance.GetView<GameResultUI>().GetComponentsInChildren<UnityEngine.UI.Image>().Single(i => i.name == "PicDouble").sprite.name;
         int multiple = new[] { 2, 3, 5, 7 }[picture[picture.Length - 1] - '4'];
         Game.Click("btnVideo");
-        Assert.Equal(gold + 20 * multiple, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(gold + 20 * multiple, Game.Player.GetItemCount(ItemType.Gold));
         // The key of this level is taken: none on the next start of it.
         PlayerPrefsTools.SetData("CurrLevel", 2);
         Game.Start(keepPrefs: true, timeStatus: 500);

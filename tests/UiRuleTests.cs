@@ -49,10 +49,10 @@ public class UiRuleTests
             Game.Click("picBg");
         }
         Game.Click("lblNoThanks");
-        double gold = Game.Player.GetItemType(ItemType.Gold);
+        double gold = Game.Player.GetItemCount(ItemType.Gold);
         Assert.True(gold > 0);
         UI.OnCloseAll();
-        Assert.Equal(gold, Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(gold, Game.Player.GetItemCount(ItemType.Gold));
     }
 
     [Fact]
@@ -99,8 +99,8 @@ public class UiRuleTests
         }
         Assert.Equal(9, drawn.Distinct().Count());
         Game.Click("btnClose");
-        Assert.Equal(0, Game.Player.GetItemType(ItemType.Key));
-        Assert.Equal(drawn.Where(e => e.DataTemp.ID != 9).Sum(e => e.Num), Game.Player.GetItemType(ItemType.Gold));
+        Assert.Equal(0, Game.Player.GetItemCount(ItemType.Key));
+        Assert.Equal(drawn.Where(e => e.DataTemp.ID != 9).Sum(e => e.Num), Game.Player.GetItemCount(ItemType.Gold));
         Assert.Equal(2, Game.Module<ActorDataModule>().GetNoLockDataArray().Count);
     }
 
@@ -111,7 +111,7 @@ public class UiRuleTests
         BoxRewardUI view = UI.Open<BoxRewardUI>();
         view.RandomBoxReward();
         UI.Close<BoxRewardUI>();
-        Assert.Equal(2, Game.Player.GetItemType(ItemType.Key));
+        Assert.Equal(2, Game.Player.GetItemCount(ItemType.Key));
     }
 
     [Fact]
