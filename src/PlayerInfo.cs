@@ -143,10 +143,6 @@ public class PlayerInfo : SingleBase<PlayerInfo>
     }
     public void SendReward(ItemType type, double value, bool isShowBox = false)
     {
-        // A skin reward is not counted: it unlocks the skin, and one already owned pays 1000 gold
-        // instead.
-        if (type != ItemType.Skin)
-            Cost(type, value);
         if (type == ItemType.Skin)
         {
             var skinData = ActorDataModule.GetData((int)value);
@@ -158,9 +154,12 @@ public class PlayerInfo : SingleBase<PlayerInfo>
             {
                 type = ItemType.Gold;
                 value = 1000 ;
-                Cost(type, value);
             }
         }
+        // A skin reward is not counted: it unlocks the skin, and one already owned pays 1000 gold
+        // instead.
+        if (type != ItemType.Skin)
+            Cost(type, value);
         if (!isShowBox)
         {
             return;
